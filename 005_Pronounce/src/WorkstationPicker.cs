@@ -1,0 +1,91 @@
+using System;
+using System.Windows.Forms;
+
+public sealed partial class WorkstationPicker : Form {
+		/// <summary>
+		/// These change only through the setters or OK, so after Cancel they keep their earlier
+		/// values.
+		/// </summary>
+		string selectedHost;
+		string selectedAddress;
+		TransportKind protocol;
+		public WorkstationPicker() {
+			InitializeComponent();
+		}
+
+		void ConnectDialog_Load( object sender, EventArgs e ) {
+			ApplyResourceText();
+		}
+
+		public string GetTitle() {
+			return label5.Text;
+		}
+
+		public void SetTitle( string value ) {
+			label5.Text = value;
+		}
+
+		public string GetSelectedHost() {
+			return selectedHost;
+		}
+
+		public void SetSelectedHost( string value ) {
+			selectedHost = value;
+			ddlHost.Text = selectedHost;
+		}
+
+		public string GetSelectedAddress() {
+			return selectedAddress;
+		}
+
+		public void SetSelectedAddress( string value ) {
+			selectedAddress = value;
+			txtUrl.Text = selectedAddress;
+		}
+
+		public TransportKind GetProtocol() {
+			return protocol;
+		}
+
+		/// <summary>
+		/// OK never reads the radio buttons, so GetProtocol returns the value last set here.
+		/// </summary>
+		public void SetProtocol( TransportKind value ) {
+			protocol = value;
+			rdoTcp.Checked = protocol == TransportKind.net_tcp;
+			rdoPipe.Checked = protocol == TransportKind.net_pipe;
+		}
+
+		void btnOk_Click( object sender, EventArgs e ) {
+			selectedHost = ddlHost.Text;
+			// A blank address falls back to the host name, e.g. host LAB-07 with no address gives
+			// LAB-07 for both.
+			selectedAddress = txtUrl.Text.Length > 0 ? txtUrl.Text : selectedHost;
+		}
+
+		void btnListDom_Click( object sender, EventArgs e ) {
+			ddlHost.Text = Launcher.resources.nx( LocalizationKeys.staSearching );
+			if( HostDiscovery.IsDomainMember() ) {
+				// This passes the host last set or confirmed, not the box text, which the status
+				// text has just replaced.
+				HostDiscovery.FillComboBoxFromDirectory( ddlHost, selectedHost );
+			} else {
+				HostDiscovery.FillComboBox( ddlHost, selectedHost );
+			}
+		}
+
+		void btnListHosts_Click( object sender, EventArgs e ) {
+			ddlHost.Text = Launcher.resources.nx( LocalizationKeys.staSearching );
+			HostDiscovery.DiscoverIntoComboBox( ddlHost, selectedHost, 5 );
+		}
+
+		void ApplyResourceText() {
+			Launcher.resources.nx( btnOk, LocalizationKeys.btnOk );
+			Launcher.resources.nx( btnCancel, LocalizationKeys.btnCancel );
+			Launcher.resources.nx( label4, LocalizationKeys.lblHostAddress );
+			Launcher.resources.nx( lblUrl, LocalizationKeys.lblWorkstationLabel );
+
+			toolTip.SetToolTip( btnListDom, Launcher.resources.nx( LocalizationKeys.tipListDomainComputers ) );
+			toolTip.SetToolTip( btnListHosts, Launcher.resources.nx( LocalizationKeys.tipListHosts ) );
+		}
+}

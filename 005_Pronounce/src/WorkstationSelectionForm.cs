@@ -1,0 +1,94 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+
+public sealed partial class WorkstationSelectionForm : Form {
+		/// <summary>
+		/// Stays null until OK is clicked, then holds the typed names split on spaces and commas,
+		/// with empty entries dropped.
+		/// </summary>
+		public string[] WorkstationNames;
+
+
+		public WorkstationSelectionForm() {
+			InitializeComponent();
+
+			Shown += AddWorkstationForm_Shown;
+
+			lList.SelectedIndexChanged += LList_SelectedIndexChanged;
+		}
+
+
+		void LList_SelectedIndexChanged( object sender, EventArgs e ) {
+			// Selecting in the list replaces any typed names; the comma join matches a separator
+			// btnOk_Click splits on.
+			textBox1.Text = string.Join( ",", lList.SelectedItems.Cast<string>() );
+		}
+
+
+		void AddWorkstationForm_Shown( object sender, EventArgs e ) {
+			// Lists computers as soon as the dialog appears; the handler ignores its arguments, so
+			// nulls are passed.
+			btnListDom_Click( null, null );
+		}
+
+		void AddWorkstationForm_Load( object sender, EventArgs e ) {
+			ApplyResourceText();
+		}
+
+		void btnOk_Click( object sender, EventArgs e ) {
+			// pull from non-list box to allow workstation names to be typed in directly, in case autodiscovery doesn't pick them up
+			WorkstationNames = textBox1.Text.Split( new[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries );
+		}
+
+
+		void btnListHosts_Click( object sender, EventArgs e ) {
+			textBox1.Text = Launcher.resources.nx( LocalizationKeys.staSearching );
+			btnListDom.Enabled = false;
+			btnListHosts.Enabled = false;
+			HostDiscovery.DiscoverIntoListBox( lList, 5 );
+			if( !tmrListSearch.Enabled ) {
+				// The buttons stay disabled and the status text stays until the tick, 5000 ms
+				// later.
+				tmrListSearch.Interval = 5000;
+				tmrListSearch.Start();
+			}
+
+		}
+
+
+		void btnListDom_Click( object sender, EventArgs e ) {
+			btnListDom.Enabled = false;
+			btnListHosts.Enabled = false;
+			textBox1.Text = Launcher.resources.nx( LocalizationKeys.staSearching );
+			if( HostDiscovery.IsDomainMember() ) {
+				HostDiscovery.FillListBoxFromDirectory( lList );
+			}
+			else {
+				HostDiscovery.FillListBox( lList );
+			}
+
+			textBox1.Text = string.Empty;
+			btnListDom.Enabled = true;
+			btnListHosts.Enabled = true;
+		}
+
+		void tmrListSearch_Tick( object sender, EventArgs e ) {
+			// Stopping first makes the timer fire once per search.
+			tmrListSearch.Stop();
+			textBox1.Text = string.Empty;
+			btnListDom.Enabled = true;
+			btnListHosts.Enabled = true;
+		}
+
+		void ApplyResourceText() {
+			Launcher.resources.nx( btnOk, LocalizationKeys.btnOk );
+			Launcher.resources.nx( btnCancel, LocalizationKeys.btnCancel );
+
+			Launcher.resources.nx( lblHostAddresses, LocalizationKeys.lblHostAddresses );
+			Launcher.resources.nx( label5, LocalizationKeys.titleAddWorkstations );
+
+			toolTip.SetToolTip( btnListDom, Launcher.resources.nx( LocalizationKeys.tipListDomainComputers ) );
+			toolTip.SetToolTip( btnListHosts, Launcher.resources.nx( LocalizationKeys.tipListHosts ) );
+		}
+}

@@ -1,0 +1,69 @@
+using System.ServiceProcess;
+using System.ComponentModel;
+using System.Configuration.Install;
+
+[RunInstaller(true)]
+public sealed partial class ServiceControlInstaller : Installer
+{
+    private IContainer components;
+    private ServiceProcessInstaller serviceProcessInstaller1;
+    private ServiceInstaller serviceInstaller1;
+
+    public ServiceControlInstaller()
+    {
+        InitializeComponent();
+    }
+    /// <summary>
+    /// Runs after the base install, so the service is already registered when it is looked up by
+    /// name; a running instance is stopped so its files can be replaced.
+    /// </summary>
+    public override void Install(System.Collections.IDictionary stateSaver)
+    {
+        base.Install(stateSaver);
+
+        System.ServiceProcess.ServiceController controller;
+
+        // kill service if running
+        controller = new System.ServiceProcess.ServiceController("Lorvevia Service");
+        // Stop only asks the service to stop and does not wait, so the service may still be
+        // stopping when this returns.
+        if (controller.Status != ServiceControllerStatus.Stopped)
+        {
+            controller.Stop();
+        }
+    }
+    /// <summary>
+    /// Commit runs only after every installer in the transaction succeeded, so the service is
+    /// started only on a complete install.
+    /// </summary>
+    public override void Commit(System.Collections.IDictionary savedState)
+    {
+        base.Commit(savedState);
+
+        System.ServiceProcess.ServiceController controller;
+
+        // start service
+        controller = new System.ServiceProcess.ServiceController("Lorvevia Service");
+        // Start also does not wait; a service already running is left as it is.
+        if (controller.Status != ServiceControllerStatus.Running)
+        {
+            controller.Start();
+        }
+    }
+    // Override the 'Rollback' method.
+    public override void Rollback(System.Collections.IDictionary savedState)
+    {
+        base.Rollback(savedState);
+    }
+    // Override the 'Uninstall' method.
+    public override void Uninstall(System.Collections.IDictionary savedState)
+    {
+        base.Uninstall(savedState);
+    }
+
+    protected override void Dispose(bool disposing)
+    {
+        if (disposing && components != null) { components.Dispose(); }
+        base.Dispose(disposing);
+    }
+}
