@@ -1,0 +1,57 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+
+/// <summary>
+/// Runs the built programs from the root bin/ folder under Mono, each against the test run's own
+/// temporary registry and event-log folders, never the machine's.
+/// </summary>
+static class Programs
+{
+    public static readonly string Bin = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "bin"));
+    public static readonly string Registry = Temp("registry");
+
+    static Programs()
+    {
+        // Mono reads these on first use, so the in-process registry is the same temporary one.
+        Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Registry);
+        Environment.SetEnvironmentVariable("MONO_EVENTLOG_TYPE", "local:" + Temp("eventlog"));
+    }
+
+    /// <summary>Called before a test's first registry access, so the settings above are in place.</summary>
+    public static void Prepare()
+    {
+    }
+
+    public static string Temp(string name)
+    {
+        string path = Path.Combine(Path.GetTempPath(), "pridelio-tests-" + Process.GetCurrentProcess().Id, name + "-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(path);
+        return path;
+    }
+
+    /// <summary>Runs a program to its end and returns its exit code.</summary>
+    public static int Run(string exe, string arguments = "", int timeoutMs = 60000)
+    {
+        using (Process p = Start(exe, arguments))
+        {
+            if (!p.WaitForExit(timeoutMs))
+            {
+                p.Kill();
+                throw new TimeoutException(exe + " did not end");
+            }
+            return p.ExitCode;
+        }
+    }
+
+    public static Process Start(string exe, string arguments = "")
+    {
+        var info = new ProcessStartInfo("mono", "\"" + Path.Combine(Bin, exe) + "\" " + arguments)
+        {
+            UseShellExecute = false,
+            WorkingDirectory = Bin,
+        };
+        info.EnvironmentVariables["MONO_REGISTRY_PATH"] = Registry;
+        return Process.Start(info);
+    }
+}
