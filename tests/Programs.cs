@@ -30,10 +30,21 @@ static class Programs
         return path;
     }
 
-    /// <summary>Runs a program to its end and returns its exit code.</summary>
-    public static int Run(string exe, string arguments = "", int timeoutMs = 60000)
+    /// <summary>Copies files of bin/ into a new temporary folder, for a program that writes beside itself.</summary>
+    public static string CopyOf(params string[] files)
     {
-        using (Process p = Start(exe, arguments))
+        string folder = Temp("program");
+        foreach (string file in files)
+        {
+            File.Copy(Path.Combine(Bin, file), Path.Combine(folder, file));
+        }
+        return folder;
+    }
+
+    /// <summary>Runs a program to its end and returns its exit code.</summary>
+    public static int Run(string exe, string arguments = "", int timeoutMs = 60000, string folder = null)
+    {
+        using (Process p = Start(exe, arguments, folder))
         {
             if (!p.WaitForExit(timeoutMs))
             {
@@ -44,12 +55,14 @@ static class Programs
         }
     }
 
-    public static Process Start(string exe, string arguments = "")
+    /// <summary>Starts a program from bin/, or from the folder a test copied it into.</summary>
+    public static Process Start(string exe, string arguments = "", string folder = null)
     {
-        var info = new ProcessStartInfo("mono", "\"" + Path.Combine(Bin, exe) + "\" " + arguments)
+        folder = folder ?? Bin;
+        var info = new ProcessStartInfo("mono", "\"" + Path.Combine(folder, exe) + "\" " + arguments)
         {
             UseShellExecute = false,
-            WorkingDirectory = Bin,
+            WorkingDirectory = folder,
         };
         info.EnvironmentVariables["MONO_REGISTRY_PATH"] = Registry;
         return Process.Start(info);

@@ -44,8 +44,28 @@ internal sealed partial class LocalizationResolver
         }
     }
 
+    private bool isValidLanguageCode(string code)
+    {
+        CultureHolder holder = new CultureHolder();
+        holder.Culture = code;
+        return Array.Exists(CultureInfo.GetCultures(CultureTypes.AllCultures), holder.Matches);
+    }
+
+    /// <summary>
+    /// The text stored under the state's name, or an empty string without a table or entry.
+    /// </summary>
+    public string GetString(UpdateState state)
+    {
+        return (_resxSet == null ? null : _resxSet.GetString(state.ToString())) ?? string.Empty;
+    }
+
     private sealed class CultureHolder
     {
         public string Culture;
+
+        public bool Matches(CultureInfo culture)
+        {
+            return string.Equals(culture.Name, Culture, StringComparison.OrdinalIgnoreCase);
+        }
     }
 }

@@ -30,4 +30,19 @@ internal sealed class UpdateInfo
     }
 
     #endregion
+
+    public Version Version
+    {
+        get { return version; }
+    }
+
+    public Uri Url
+    {
+        get { return url; }
+    }
+
+    public DateTime Date
+    {
+        get { return date; }
+    }
 }

@@ -11,5 +11,21 @@ namespace checknew.Properties {
                 return defaultInstance;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("strings%1.en.resx")]
+        public string stringTableFile {
+            get {
+                return ((string)(this["stringTableFile"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("|")]
+        public string serverVersionDelimiter {
+            get {
+                return ((string)(this["serverVersionDelimiter"]));
+            }
+        }
     }
 }
