@@ -43,7 +43,7 @@ namespace Pridelio.ActivationTool.Core
         /// </summary>
         internal virtual ValidationResult HandleUpdateLicenses(string[] swIds)
         {
-            ValidationResult res = PrePopulateResult(LicenseProcessType.Update);
+            ValidationResult res = PrePopulateResult(LicenseProcessType.UpdateLicenses);
             try
             {
                 DirectoryCheck();
@@ -96,7 +96,7 @@ namespace Pridelio.ActivationTool.Core
         private ValidationResult HandleWebLicenseProcess(string token, LicenseProcessType lt)
         {
             if(lt != LicenseProcessType.Activation
-                && lt != LicenseProcessType.Reactivate
+                && lt != LicenseProcessType.ReActivation
                 && lt != LicenseProcessType.SilentActivation)
             {
                 // Thrown as ArgumentNullException even though the argument is not null, so callers
@@ -112,7 +112,7 @@ namespace Pridelio.ActivationTool.Core
                 string mid = _midHelper.GetCMID();
                 ServiceHelper.LicenseInfo info;
 
-                if (lt == LicenseProcessType.Reactivate)
+                if (lt == LicenseProcessType.ReActivation)
                     info = _serviceHelper.ReactivateLicense(token, mid);
                 else
                     info = _serviceHelper.ActivateLicense(token, mid);
@@ -169,12 +169,12 @@ namespace Pridelio.ActivationTool.Core
 
         internal virtual ValidationResult HandleReactivation(string token)
         {
-            return HandleWebLicenseProcess(token, LicenseProcessType.Reactivate);
+            return HandleWebLicenseProcess(token, LicenseProcessType.ReActivation);
         }
 
         internal virtual ValidationResult HandleOfflineReactivation()
         {
-            ValidationResult res = PrePopulateResult(LicenseProcessType.Reactivate);
+            ValidationResult res = PrePopulateResult(LicenseProcessType.ReActivation);
             try
             {
                 List<string> licensesPathes = _licenseHelper.GetValidXmlLicensePathesAndRemoveInvalidInstallations();

@@ -20,7 +20,7 @@ namespace Pridelio.ActivationTool.Extensions {
             return returnMessage;
         }
 
-        public static void InitValidationResultFromException(ValidationResult report, ErrorCodeException e) {
+        public static void InitValidationResultFromException(this ValidationResult report, ErrorCodeException e) {
             report.Result = false;
             report.ErrorCode = e.ErrorCode;
             report.ErrorSubCode = e.ErrorSubCode;

@@ -14,7 +14,7 @@ namespace Pridelio.ActivationTool.Core.Offline.Processes
         {
             // Reuses the activation licence handling but tags the result as a reactivation, so
             // callers and error handling see the reactivation process type.
-            return base.ProcessLicence(ofd, filePath, LicenseProcessType.Reactivate);
+            return base.ProcessLicence(ofd, filePath, LicenseProcessType.ReActivation);
         }
     }
 }
