@@ -100,12 +100,12 @@ public sealed partial class AboutForm : Form
 			}
 			else
 			{
-				_lblLicenseValue.Text = Launcher.Localizer.nx(LocalizationKeys.unregistered);
+				_lblLicenseValue.Text = Launcher.resources.GetString(LocalizationKeys.unregistered);
 			}
 		}
 		else
 		{
-			_lblLicenseValue.Text = Launcher.Localizer.nx(LocalizationKeys.unregistered);
+			_lblLicenseValue.Text = Launcher.resources.GetString(LocalizationKeys.unregistered);
 		}
 		if (trial != null)
 		{
@@ -117,10 +117,10 @@ public sealed partial class AboutForm : Form
 
 	private void Localize()
 	{
-		Launcher.Localizer.nx(OkButton, LocalizationKeys.btnOk);
-		_lblCopyright.Text = StringTable.lc(471804696) + Launcher.Localizer.nx(LocalizationKeys.allrightsreserved, StringTable.lc(471804868));
-		Launcher.Localizer.nx(_lblTrademark, LocalizationKeys.sanakotrademark);
-		Launcher.Localizer.nx(_lblLicenseTitle, LocalizationKeys.licensedto);
-		Launcher.Localizer.nx(_lblLicenseTitleValue, LocalizationKeys.licensetype);
+		Launcher.resources.LocalizeControl(OkButton, LocalizationKeys.btnOk);
+		_lblCopyright.Text = StringTable.lc(471804696) + Launcher.resources.GetStringOrDefault(LocalizationKeys.allrightsreserved, StringTable.lc(471804868));
+		Launcher.resources.LocalizeControl(_lblTrademark, LocalizationKeys.sanakotrademark);
+		Launcher.resources.LocalizeControl(_lblLicenseTitle, LocalizationKeys.licensedto);
+		Launcher.resources.LocalizeControl(_lblLicenseTitleValue, LocalizationKeys.licensetype);
 	}
 }

@@ -4,7 +4,7 @@ using System.IO;
 
 internal static class Launcher
 {
-    internal static Localizer resources;
+    internal static ResourceLocalizer resources;
     internal static String[] startupArgs = { "Pronounce.Manager.Session.xml" };
     internal static LicenseForm.LicenseInfo licenseState = default(LicenseForm.LicenseInfo);
 
@@ -31,12 +31,12 @@ internal static class Launcher
         // if the language file doesn't exist, look for an English one
         if (File.Exists(langpath))
         {
-            resources = new Localizer(langpath);
+            resources = new ResourceLocalizer(langpath);
         }
         else
         {
             // The English file is assumed to exist; it is not checked here.
-            resources = new Localizer(System.IO.Path.Combine(
+            resources = new ResourceLocalizer(System.IO.Path.Combine(
             System.IO.Path.GetDirectoryName(Application.ExecutablePath),
             @"language.en"));
         }
@@ -45,7 +45,7 @@ internal static class Launcher
         LicenseForm lics = new LicenseForm();
         lics.productCodes = startupArgs;
 
-        String message = resources.XName(LocalizationKeys.licNoLicense);
+        String message = resources.GetString(LocalizationKeys.licNoLicense);
         try
         {
             // The licence form runs first and is expected to fill licenseState before it closes.
@@ -55,14 +55,14 @@ internal static class Launcher
             {
                 if (licenseState.HasMixedLicenses)         // mixed licenses show both counts and the expiry date
                 {
-                    message = String.Format(resources.XName(LocalizationKeys.licMixedType), licenseState.PerpetualCount, licenseState.ExpiringCount, licenseState.ExpiryDate);
+                    message = String.Format(resources.GetString(LocalizationKeys.licMixedType), licenseState.PerpetualCount, licenseState.ExpiringCount, licenseState.ExpiryDate);
                 } else if (licenseState.IsSubscription) // subscriptions show the count and the expiry date
                 {
-                    message = String.Format(resources.XName(LocalizationKeys.licTimeLimited), licenseState.LicenseCount, licenseState.ExpiryDate);
+                    message = String.Format(resources.GetString(LocalizationKeys.licTimeLimited), licenseState.LicenseCount, licenseState.ExpiryDate);
                 }
                 else                            // permanent licenses show just the count
                 {
-                    message = String.Format(resources.XName(LocalizationKeys.licPermanent), licenseState.PerpetualCount);
+                    message = String.Format(resources.GetString(LocalizationKeys.licPermanent), licenseState.PerpetualCount);
                 }
             }
             else
@@ -74,11 +74,11 @@ internal static class Launcher
                     case 0:
                         return;
                     case 1:
-                        message = resources.XName(LocalizationKeys.licLimitedFree);
+                        message = resources.GetString(LocalizationKeys.licLimitedFree);
                         break;
                     case 2:
-                        message = resources.XName(LocalizationKeys.licFreeTrial) + @" (" + licenseState.DaysToExpiry.ToString() + @"% / "
-                            + resources.XName(LocalizationKeys.licDaysLeft);
+                        message = resources.GetString(LocalizationKeys.licFreeTrial) + @" (" + licenseState.DaysToExpiry.ToString() + @"% / "
+                            + resources.GetString(LocalizationKeys.licDaysLeft);
                         break;
                 }
             }

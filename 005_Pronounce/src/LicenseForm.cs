@@ -119,7 +119,7 @@ public sealed class LicenseForm : Form
         this.RestoreTime();
 
         // set localized messages
-        Launcher.Localizer.Translate(this.lblInfo, LocalizationKeys.licensecheck);
+        Launcher.resources.LocalizeControl(this.lblInfo, LocalizationKeys.licensecheck);
 
         this.RegisterSharedActionService();
         this.StartActivationTool();
@@ -173,7 +173,7 @@ public sealed class LicenseForm : Form
 
     private void ShowActivationTool()
     {
-        var client = new IpcClientChannel(this.callerName, null);
+        var client = new IpcClientChannel(this.callerName, new BinaryClientFormatterSinkProvider());
         ChannelServices.RegisterChannel(client, false);
         this.SharedActionService = (IActivationToolSharedAction)Activator.GetObject(typeof(IActivationToolSharedAction), string.Format(Constants.IpcRemoteObjectPattern, this.remoteServerPort, this.remoteObjName));
         this.AppActivationToolClient = client;
@@ -256,19 +256,19 @@ public sealed class LicenseForm : Form
         // We (the Pronounce aplication) have successfully requested a valid license
         if (validationResult.Result)
         {
-            if (validationResult.ProcessType == LicenseProcessType.LocalValidation ||
-                validationResult.ProcessType == LicenseProcessType.GetLicense ||
-                validationResult.ProcessType == LicenseProcessType.FileUploadedFromEmail ||
-                validationResult.ProcessType == LicenseProcessType.ActivateLicense)
+            if (validationResult.ProcessType == LicenseProcessType.GenericValidation ||
+                validationResult.ProcessType == LicenseProcessType.UpdateLicenses ||
+                validationResult.ProcessType == LicenseProcessType.SilentActivation ||
+                validationResult.ProcessType == LicenseProcessType.Activation)
             {
                 try
                 {
                     if (!string.IsNullOrEmpty(this.programStartPath))
                     {
-                        lblInfo.Text = Launcher.Localizer.Translate(LocalizationKeys.refresh);
+                        lblInfo.Text = Launcher.resources.GetString(LocalizationKeys.refresh);
                         ProcessStartInfo processStartInfo = new ProcessStartInfo(this.programStartPath);
                         Process.Start(processStartInfo);
-                        lblInfo.Text = Launcher.Localizer.Translate(LocalizationKeys.statReady);
+                        lblInfo.Text = Launcher.resources.GetString(LocalizationKeys.statReady);
                     }
                 }
                 catch (Exception exc)
@@ -292,7 +292,7 @@ public sealed class LicenseForm : Form
                 else
                 {
                     // no available license 
-                    var result = MessageBox.Show(Launcher.Localizer.Translate(LocalizationKeys.msgLicNoneFoundActivate), Launcher.Localizer.Translate(LocalizationKeys.msgLicTitleActivationRequired), MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk);
+                    var result = MessageBox.Show(Launcher.resources.GetString(LocalizationKeys.msgLicNoneFoundActivate), Launcher.resources.GetString(LocalizationKeys.msgLicTitleActivationRequired), MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk);
 
                     if (result == DialogResult.OK)
                     {
@@ -351,9 +351,9 @@ public sealed class LicenseForm : Form
                 {
                     // no available license 
                     string message = expiredCount > 0
-                        ? Launcher.Localizer.Translate(LocalizationKeys.msgLicExpired)
-                        : Launcher.Localizer.Translate(LocalizationKeys.msgLicNoneFoundActivate);
-                    var result = MessageBox.Show(message, Launcher.Localizer.Translate(LocalizationKeys.msgLicTitleActivationRequired), MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk);
+                        ? Launcher.resources.GetString(LocalizationKeys.msgLicExpired)
+                        : Launcher.resources.GetString(LocalizationKeys.msgLicNoneFoundActivate);
+                    var result = MessageBox.Show(message, Launcher.resources.GetString(LocalizationKeys.msgLicTitleActivationRequired), MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk);
 
                     if (result == DialogResult.OK)
                     {
@@ -374,13 +374,13 @@ public sealed class LicenseForm : Form
                         {
                             if (subscription.DaysToExpiry <= 7)
                             {
-                                expiringList = expiringList + string.Format(Launcher.Localizer.Translate(LocalizationKeys.msgLicenseExpirationListItem), subscription.LicenseCount, DateTime.Parse(subscription.ExpiryDate, CultureInfo.InvariantCulture), subscription.DaysToExpiry) + Constants.ExpirationItemSeparator;
+                                expiringList = expiringList + string.Format(Launcher.resources.GetString(LocalizationKeys.msgLicenseExpirationListItem), subscription.LicenseCount, DateTime.Parse(subscription.ExpiryDate, CultureInfo.InvariantCulture), subscription.DaysToExpiry) + Constants.ExpirationItemSeparator;
                             }
                         }
 
                         if (expiringList.Length > 0)
                         {
-                            MessageBox.Show(Launcher.Localizer.Translate(LocalizationKeys.msgLicExpirationReminder) + Constants.ExpirationMessageSeparator + expiringList, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                            MessageBox.Show(Launcher.resources.GetString(LocalizationKeys.msgLicExpirationReminder) + Constants.ExpirationMessageSeparator + expiringList, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                         }
                     }
 
@@ -404,12 +404,12 @@ public sealed class LicenseForm : Form
         }
         else
         {
-            if (validationResult.ProcessType == LicenseProcessType.FileUploadedFromEmail)
+            if (validationResult.ProcessType == LicenseProcessType.SilentActivation)
             {
                 if (validationResult.ErrorSubCode == 500)
                 {
                     // no available license 
-                    var result = MessageBox.Show(Launcher.Localizer.Translate(LocalizationKeys.msgLicNoneFoundActivate), Launcher.Localizer.Translate(LocalizationKeys.msgLicTitleActivationRequired), MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk);
+                    var result = MessageBox.Show(Launcher.resources.GetString(LocalizationKeys.msgLicNoneFoundActivate), Launcher.resources.GetString(LocalizationKeys.msgLicTitleActivationRequired), MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk);
 
                     if (result == DialogResult.OK)
                     {
@@ -425,8 +425,8 @@ public sealed class LicenseForm : Form
                 }
             }
 
-            string msg = Launcher.Localizer.Translate(LocalizationKeys.msgLicActivationProcessError);
-            MessageBox.Show(string.Format(msg, validationResult.ProcessType, validationResult.ErrorCode, validationResult.ErrorSubCode, this.GetActivationErrorMessage(validationResult.ErrorSubCode) ?? string.Empty), Launcher.Localizer.Translate(LocalizationKeys.msgTitleError), MessageBoxButtons.OK, MessageBoxIcon.Error);
+            string msg = Launcher.resources.GetString(LocalizationKeys.msgLicActivationProcessError);
+            MessageBox.Show(string.Format(msg, validationResult.ProcessType, validationResult.ErrorCode, validationResult.ErrorSubCode, this.GetActivationErrorMessage(validationResult.ErrorSubCode) ?? string.Empty), Launcher.resources.GetString(LocalizationKeys.msgTitleError), MessageBoxButtons.OK, MessageBoxIcon.Error);
             this.Close();
         }
     }
@@ -443,13 +443,13 @@ public sealed class LicenseForm : Form
     }
     private string GetActivationErrorMessage(int errorCode)
     {
-        string errorMessageKey = "error" + errorCode.ToString("0000");
+        string errorMessageKey = "ATErr" + errorCode.ToString("000");
 
-        string errorMessageValue = Launcher.Localizer.GetString(errorMessageKey);
+        string errorMessageValue = Launcher.resources.GetValueByKeyPrefix(errorMessageKey);
 
         if (string.IsNullOrEmpty(errorMessageValue))
         {
-            return Launcher.Localizer.Translate(LocalizationKeys.ATErrNoErrorMessage);
+            return Launcher.resources.GetString(LocalizationKeys.ATErrNoErrorMessage);
         }
         else
         {

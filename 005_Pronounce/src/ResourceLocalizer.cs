@@ -85,5 +85,8 @@ sealed partial class ResourceLocalizer {
     }
     sealed partial class CultureMatcher {
         public string CultureToMatch;
+        public bool Matches(System.Globalization.CultureInfo culture) {
+            return string.Equals(culture.Name, CultureToMatch, System.StringComparison.OrdinalIgnoreCase);
+        }
     }
 }

@@ -12,7 +12,7 @@ namespace Pronounce.Communication
 		/// <summary>
 		/// Application form of this instance
 		/// </summary>
-		private LicenseForm form = Application.OpenForms["Form1"] as LicenseForm;
+		private LicenseForm form = Application.OpenForms["MainForm"] as LicenseForm;
 
 		/// <summary>
 		/// Constructor
