@@ -51,7 +51,6 @@ public class ActivationToolIpcTests
             var channel = new IpcServerChannel("PridelioApplication" + server.Settings["port"]);
             ChannelServices.RegisterChannel(channel, false);
             RemotingServices.Marshal(product, "ApplicationSharedAction");
-            ChannelServices.RegisterChannel(new IpcClientChannel("test" + Guid.NewGuid(), new BinaryClientFormatterSinkProvider()), false);
             using (Process tool = Programs.Start("Pridelio.ActivationTool.exe", "", folder))
             {
                 try

@@ -16,6 +16,8 @@ static class Programs
         // Mono reads these on first use, so the in-process registry is the same temporary one.
         Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Registry);
         Environment.SetEnvironmentVariable("MONO_EVENTLOG_TYPE", "local:" + Temp("eventlog"));
+        // One IPC client channel serves every test that calls a program's remoting object.
+        System.Runtime.Remoting.Channels.ChannelServices.RegisterChannel(new System.Runtime.Remoting.Channels.Ipc.IpcClientChannel("tests" + Guid.NewGuid(), new System.Runtime.Remoting.Channels.BinaryClientFormatterSinkProvider()), false);
     }
 
     /// <summary>Called before a test's first registry access, so the settings above are in place.</summary>

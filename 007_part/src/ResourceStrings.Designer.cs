@@ -9,4 +9,17 @@ internal sealed class ResourceStrings
     internal ResourceStrings()
     {
     }
+
+    [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+    internal static global::System.Resources.ResourceManager ResourceManager
+    {
+        get
+        {
+            if (object.ReferenceEquals(resourceMan, null))
+            {
+                resourceMan = new global::System.Resources.ResourceManager("ResourceStrings", typeof(ResourceStrings).Assembly);
+            }
+            return resourceMan;
+        }
+    }
 }
