@@ -48,10 +48,10 @@ public sealed class SettingsForm : Form {
             txtCollectFolder.Text = folderBrowserDialog.SelectedPath;
     }
 
-    public string GetLayoutFolder() {
+    public string GetCollectFolder() {
         return collectFolder;
     }
-    public void SetLayoutFolder(string value) {
+    public void SetCollectFolder(string value) {
         collectFolder = value;
         txtCollectFolder.Text = collectFolder;
     }
@@ -62,10 +62,10 @@ public sealed class SettingsForm : Form {
         sharedFolder = value;
         txtSharedFolder.Text = sharedFolder;
     }
-    public string GetCollectFolder() {
+    public string GetLayoutFolder() {
         return layoutFile;
     }
-    public void SetCollectFolder(string value) {
+    public void SetLayoutFolder(string value) {
         layoutFile = value;
         txtDefaultLayout.Text = layoutFile;
     }
@@ -73,6 +73,8 @@ public sealed class SettingsForm : Form {
         return saveForAll;
     }
     public void SetSaveForAll(bool value) {
+        saveForAll = value;
+        chkSaveForAll.Checked = saveForAll;
     }
 
     /// <summary>

@@ -10,5 +10,49 @@ namespace Pronounce.Properties {
                 return defaultInstance;
             }
         }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string CollectFolder {
+            get {
+                return ((string)(this["CollectFolder"]));
+            }
+            set {
+                this["CollectFolder"] = value;
+            }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string LayoutFile {
+            get {
+                return ((string)(this["LayoutFile"]));
+            }
+            set {
+                this["LayoutFile"] = value;
+            }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string SharedFolder {
+            get {
+                return ((string)(this["SharedFolder"]));
+            }
+            set {
+                this["SharedFolder"] = value;
+            }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("False")]
+        public bool SaveForAll {
+            get {
+                return ((bool)(this["SaveForAll"]));
+            }
+            set {
+                this["SaveForAll"] = value;
+            }
+        }
     }
 }
