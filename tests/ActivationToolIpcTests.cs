@@ -39,13 +39,7 @@ public class ActivationToolIpcTests
         using (var server = new LicenseServer())
         {
             string folder = Programs.CopyOf("Pridelio.ActivationTool.exe", "Pridelio.ActivationTool.exe.config", "Pridelio.Shared.dll", "HiddenStrings.dll", "log4net.dll");
-            string config = Path.Combine(folder, "Pridelio.ActivationTool.exe.config");
-            string text = File.ReadAllText(config);
-            foreach (string key in server.Settings.AllKeys)
-            {
-                text = System.Text.RegularExpressions.Regex.Replace(text, "key=\"" + key + "\" value=\"[^\"]*\"", "key=\"" + key + "\" value=\"" + server.Settings[key] + "\"");
-            }
-            File.WriteAllText(config, text);
+            Programs.SetAppSettings(Path.Combine(folder, "Pridelio.ActivationTool.exe.config"), server.Settings);
 
             var product = new Product();
             var channel = new IpcServerChannel("PridelioApplication" + server.Settings["port"]);

@@ -43,6 +43,17 @@ static class Programs
         return folder;
     }
 
+    /// <summary>Sets appSettings values in a copied program's configuration file.</summary>
+    public static void SetAppSettings(string configFile, System.Collections.Specialized.NameValueCollection settings)
+    {
+        string text = File.ReadAllText(configFile);
+        foreach (string key in settings.AllKeys)
+        {
+            text = System.Text.RegularExpressions.Regex.Replace(text, "key=\"" + key + "\" value=\"[^\"]*\"", "key=\"" + key + "\" value=\"" + settings[key] + "\"");
+        }
+        File.WriteAllText(configFile, text);
+    }
+
     /// <summary>Runs a program to its end and returns its exit code.</summary>
     public static int Run(string exe, string arguments = "", int timeoutMs = 60000, string folder = null)
     {

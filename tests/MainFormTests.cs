@@ -1,0 +1,156 @@
+using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+/// <summary>
+/// Pronounce's main window as Launcher creates it (the trial's licence state: 3 workstations), with
+/// two workstation stand-ins.
+/// </summary>
+[Collection("registry")]
+public class MainFormTests : IDisposable
+{
+    readonly Process[] workstations;
+    readonly string[] names;
+    MainForm form;
+
+    public MainFormTests()
+    {
+        Launcher.resources = new ResourceLocalizer(Path.Combine(Programs.Bin, "language.en"));
+        names = new string[2];
+        workstations = new Process[2];
+        for (int i = 0; i < 2; i++)
+        {
+            int port = HttpFiles.FreePort();
+            names[i] = "localhost:" + port;
+            workstations[i] = Programs.Start("Workstation.exe", port.ToString());
+            for (int tries = 0; tries < 100 && !Listening(port); tries++) Thread.Sleep(100);
+        }
+        var ui = new Thread(() =>
+        {
+            form = new MainForm(new LicenseForm.LicenseInfo { LicenseCount = 3, Status = 1 });
+            Application.Run(form);
+        });
+        ui.SetApartmentState(ApartmentState.STA);
+        ui.IsBackground = true;
+        ui.Start();
+        for (int tries = 0; tries < 100 && (form == null || !form.IsHandleCreated); tries++) Thread.Sleep(100);
+    }
+
+    static bool Listening(int port)
+    {
+        try
+        {
+            using (new TcpClient("127.0.0.1", port)) return true;
+        }
+        catch (SocketException)
+        {
+            return false;
+        }
+    }
+
+    public void Dispose()
+    {
+        form.Invoke(new Action(form.Close));
+        foreach (Process p in workstations) p.Kill();
+    }
+
+    T Ui<T>(Func<T> read)
+    {
+        return (T)form.Invoke(read);
+    }
+
+    void Ui(Action action)
+    {
+        form.Invoke(action);
+    }
+
+    void WaitFor(Func<bool> condition)
+    {
+        for (int i = 0; i < 100 && !Ui(condition); i++) Thread.Sleep(100);
+        Assert.True(Ui(condition));
+    }
+
+    static string Text(Control control, string field)
+    {
+        return ((Control)control.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(control)).Text;
+    }
+
+    [Fact]
+    public void WorkstationsFollowTheCommandsOfTheSelectedOnes()
+    {
+        Ui(() => form.AddWorkstations(new[] { names[0], " ", names[1] }));
+        MainForm.Station first = Ui(() => form.Stations[0]);
+        MainForm.Station second = Ui(() => form.Stations[1]);
+        Assert.Equal(2, Ui(() => form.Stations.Count));
+        WaitFor(() => form.Stations.All(s => s.Button.GetSegmentCount() == 10 && Text(s.Button, "labSlow") == "ready"));
+        Assert.Equal(names[0], Ui(() => first.Button.GetCaption()));
+
+        // A click on a button selects it; the commands go to the selected ones only.
+        Ui(() => typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(first.Button, new object[] { EventArgs.Empty }));
+        Ui(() => form.btnNext.PerformClick());
+        WaitFor(() => first.Button.GetValue() == 1);
+        Ui(() => form.btnRecord.PerformClick());
+        WaitFor(() => Text(first.Button, "labNumber") == "93");
+        Assert.Equal(0, Ui(() => second.Button.GetValue()));
+
+        // The dial: a click low in its ring is step 5 of 10.
+        Ui(() => form.dial.GetType().GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(object), typeof(MouseEventArgs) }, null).Invoke(form.dial, new object[] { form.dial, new MouseEventArgs(MouseButtons.Left, 1, 35, 60, 0) }));
+        WaitFor(() => first.Button.GetValue() == 5);
+
+        // A command the workstation does not know comes back as an errormessage.
+        Ui(() => form.Send("bogus"));
+        WaitFor(() => form.statusLabel.Text.Contains("unknown command: bogus") && Text(first.Button, "labSlow") == "errgeneric");
+
+        // Properties: the other workstation's address reconnects this button there.
+        Ui(() => { first.Address = names[1]; form.Reconnect(first); });
+        WaitFor(() => first.Button.GetSegmentCount() == 10);
+        Ui(() => form.btnNext.PerformClick());
+        WaitFor(() => first.Button.GetValue() == 1 && second.Button.GetValue() == 1);
+
+        Ui(() => form.Remove(second));
+        Assert.Equal(new[] { first }, Ui(() => form.Stations.ToArray()));
+    }
+
+    [Fact]
+    public void SettingsKeepEachFolderInItsOwnBox()
+    {
+        Ui(() =>
+        {
+            using (var settings = new SettingsForm())
+            {
+                settings.SetLayoutFolder("/lab/layout.xml");
+                settings.SetCollectFolder("/lab/collect");
+                settings.SetSaveForAll(true);
+                typeof(SettingsForm).GetMethod("btnOk_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(settings, new object[] { null, EventArgs.Empty });
+                Assert.Equal("/lab/layout.xml", settings.GetLayoutFolder());
+                Assert.Equal("/lab/collect", settings.GetCollectFolder());
+                Assert.True(settings.GetSaveForAll());
+            }
+        });
+    }
+
+    [Fact]
+    public void ColorGridDrawsItsRingInsetFromTheEdge()
+    {
+        var grid = new ColorGrid(70, 70, 5, 10) { Slices = 10, MarkerColour = Color.Black, HangerColour = Color.Red, Background = Color.White };
+        Assert.Equal(30, grid.OuterRadius);
+        Assert.Equal(20, grid.InnerRadius);
+        grid.Slice = -1;
+        Assert.Equal(9, grid.Slice);
+        grid.Slice = 0;
+        using (Bitmap image = grid.GetImage())
+        {
+            Assert.Equal(Color.Black.ToArgb(), image.GetPixel(37, 10).ToArgb());
+            Assert.Equal(Color.Red.ToArgb(), image.GetPixel(31, 60).ToArgb());
+            Assert.Equal(Color.White.ToArgb(), image.GetPixel(35, 35).ToArgb());
+            Assert.Equal(Color.White.ToArgb(), image.GetPixel(35, 2).ToArgb());
+        }
+    }
+}
