@@ -58,7 +58,7 @@ public class MainFormTests : IDisposable
     public void Dispose()
     {
         form.Invoke(new Action(form.Close));
-        foreach (Process p in workstations) p.Kill();
+        foreach (Process p in workstations.Where(p => !p.HasExited)) p.Kill();
     }
 
     T Ui<T>(Func<T> read)
