@@ -4,6 +4,7 @@
 // answers each command with the events it implies, computed from the requests: status changes,
 // positions within a ten-sentence exercise, counts, a score for a recording, and an errormessage for a
 // command it does not know.
+// The contract (IPronounceSvc, IPronounceCallback) is compiled in from Pronounce's own file.
 // Usage: mono Workstation.exe PORT
 using System;
 using System.Collections.Generic;
@@ -11,25 +12,6 @@ using System.ServiceModel;
 
 namespace Pronounce
 {
-    public interface IPronounceCallback
-    {
-        [OperationContract(IsOneWay = true)]
-        void OnEvent(string args);
-    }
-
-    [ServiceContract(SessionMode = SessionMode.Required, CallbackContract = typeof(IPronounceCallback))]
-    public interface IPronounceSvc
-    {
-        [OperationContract]
-        void SubscribeToEvents();
-
-        [OperationContract]
-        void UnsubscribeToEvents();
-
-        [OperationContract]
-        string ProcessRequest(string request);
-    }
-
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Multiple)]
     public sealed class Workstation : IPronounceSvc
     {
