@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using System.IO;
 using Xunit;
 
@@ -68,6 +69,40 @@ public class CheckNewTests
         {
             Assert.Equal(0, Check(server.Url, "/res=other_release.xml"));
             Assert.Equal(new[] { "other_release.xml" }, server.Requested);
+        }
+    }
+
+    /// <summary>Whether the display holds a window with this title (xwininfo, from x11-utils).</summary>
+    static bool WindowShown(string title)
+    {
+        var info = new ProcessStartInfo("xwininfo", "-root -tree") { UseShellExecute = false, RedirectStandardOutput = true };
+        using (Process p = Process.Start(info))
+        {
+            string tree = p.StandardOutput.ReadToEnd();
+            p.WaitForExit();
+            return tree.Contains("\"" + title + "\"");
+        }
+    }
+
+    [Fact]
+    public void MalformedReleaseFileEndsInTheFailureBox()
+    {
+        using (var server = new HttpFiles())
+        {
+            foreach (string release in new[] { "garbage", "", "3.0.0.0|not-a-date|" + server.Url + "setup.zip", "3.0.0.0|2024-05-01|" })
+            {
+                server.Files["checknew_release.xml"] = release;
+                // Window mode: the failure box carries the error title, the up-to-date box the program's name.
+                using (Process p = Programs.Start("checkNew.exe", server.Url + " 1.2.0.0 Demo", folder))
+                {
+                    for (int i = 0; i < 100 && !WindowShown("Update error"); i++) System.Threading.Thread.Sleep(100);
+                    bool failed = WindowShown("Update error");
+                    p.Kill();
+                    p.WaitForExit();
+                    Assert.True(failed, "no failure box for: " + release);
+                }
+            }
+            Assert.DoesNotContain("setup.zip", server.Requested);
         }
     }
 }

@@ -63,6 +63,8 @@ public class LicenseCacheServiceTests
         Call(service, "OnStart", new object[] { new string[0] });
         try
         {
+            // Published without a lease, so a monitor that reports after remoting's idle minutes is still heard.
+            Assert.Null(RemotingServices.GetLifetimeService((MarshalByRefObject)Field(service, "monitorObject")));
             Monitor().SetMessage("hello from the monitor");
             Monitor().SetLicenseResult(new List<LicInfo> { new LicInfo { swid = "PRON-TEST", timelimited = true, expires = "2001-01-01" } });
 

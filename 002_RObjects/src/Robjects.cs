@@ -77,5 +77,11 @@ namespace RObjects
         {
             Cache.GetInstance().MessageData = message;
         }
+
+        // No lease: the object lives as long as it is published, however long the monitor stays silent.
+        public override object InitializeLifetimeService()
+        {
+            return null;
+        }
     }
 }

@@ -87,7 +87,14 @@ public sealed partial class UpdateForm
             return;
         }
 
-        if (info.Version == null || info.Url == null || info.Version <= installedversion)
+        if (info.Version == null || info.Url == null)
+        {
+            ShowMessage(UpdateState.msgLoadFailed, MessageBoxIcon.Error);
+            this.Close();
+            return;
+        }
+
+        if (info.Version <= installedversion)
         {
             ShowMessage(UpdateState.msgVersionIsUpToDate, MessageBoxIcon.Information);
             this.Close();
