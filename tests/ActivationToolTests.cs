@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using System.Xml;
 using Pridelio.ActivationTool.Core;
 using Pridelio.ActivationTool.Core.Offline.Base;
@@ -171,5 +172,35 @@ public class ActivationToolTests : System.IDisposable
             ChooseLicenseFile = () => licenseFile,
             AskInstallationId = installationId,
         };
+    }
+}
+
+/// <summary>
+/// The tool's two message forms as the tool shows them: a click lands on the control on top at that point.
+/// </summary>
+public class MessageFormsTests
+{
+    static void AssertClickable(Form form, params string[] buttons)
+    {
+        foreach (string name in buttons)
+        {
+            var button = (Button)form.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(form);
+            var middle = new System.Drawing.Point(button.Left + button.Width / 2, button.Top + button.Height / 2);
+            Assert.True(form.ClientRectangle.Contains(middle), name + " lies outside the form");
+            Assert.Same(button, form.GetChildAtPoint(middle));
+        }
+    }
+
+    [Fact]
+    public void EachButtonOfTheMessageFormsCanBeClicked()
+    {
+        using (var box = new Pridelio.ActivationTool.CustomMessageBox("message"))
+        {
+            AssertClickable(box, "okBtn");
+        }
+        using (var dialog = new Pridelio.ActivationTool.MessageDialog())
+        {
+            AssertClickable(dialog, "OkButton", "NoButton", "CancelButton");
+        }
     }
 }

@@ -3,7 +3,7 @@
 // service answers the operations the activation tool's SOAP proxy calls, and always refuses: it is
 // reachable (CheckConnection), but every licence operation answers ResultValue=false with the error
 // codes (Pridelio.Shared.ErrorCodes) that fit the request. It never hands out a licence.
-// Hosted by Debian's xsp4: xsp4 --address 127.0.0.1 --port PORT --root stubs/LicenseServer
+// Hosted on 127.0.0.1 by stubs/LicenseServerHost (ASP.NET's own runtime): mono bin/LicenseServerHost.exe PORT stubs/LicenseServer
 using System.Web.Services;
 
 [WebService(Namespace = "http://pridelio.com/DataExchangeService/")]
