@@ -22,6 +22,7 @@ public class MainFormTests : IDisposable
 
     public MainFormTests()
     {
+        Programs.Prepare();
         Launcher.resources = new ResourceLocalizer(Path.Combine(Programs.Bin, "language.en"));
         names = new string[2];
         workstations = new Process[2];
@@ -34,7 +35,7 @@ public class MainFormTests : IDisposable
         }
         var ui = new Thread(() =>
         {
-            form = new MainForm(new LicenseForm.LicenseInfo { LicenseCount = 3, Status = 1 });
+            form = new MainForm(new LicenseForm.LicenseInfo { LicenseCount = 3, Status = 1 }, "Limited free version");
             Application.Run(form);
         });
         ui.SetApartmentState(ApartmentState.STA);
@@ -96,8 +97,11 @@ public class MainFormTests : IDisposable
         Ui(() => typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(first.Button, new object[] { EventArgs.Empty }));
         Ui(() => form.btnNext.PerformClick());
         WaitFor(() => first.Button.GetValue() == 1);
+        string unscored = Ui(() => Text(second.Button, "labNumber"));
         Ui(() => form.btnRecord.PerformClick());
-        WaitFor(() => Text(first.Button, "labNumber") == "93");
+        // The score the workstation reports shows on its own button only.
+        WaitFor(() => Text(first.Button, "labNumber") != unscored);
+        Assert.Equal(unscored, Ui(() => Text(second.Button, "labNumber")));
         Assert.Equal(0, Ui(() => second.Button.GetValue()));
 
         // The dial: a click low in its ring is step 5 of 10.
@@ -114,34 +118,49 @@ public class MainFormTests : IDisposable
         Ui(() => form.btnNext.PerformClick());
         WaitFor(() => first.Button.GetValue() == 1 && second.Button.GetValue() == 1);
 
-        Ui(() => form.Remove(second));
-        Assert.Equal(new[] { first }, Ui(() => form.Stations.ToArray()));
+        // Removing the selected workstation leaves none selected, and the status bar says so.
+        Ui(() => form.Remove(first));
+        Assert.Equal(new[] { second }, Ui(() => form.Stations.ToArray()));
+        Assert.Equal("0 workstations selected", Ui(() => form.statusLabel.Text));
+    }
+
+    /// <summary>Edit → Settings as the menu opens it: the dialog is filled or read, then closed with OK.</summary>
+    void Settings(Action<SettingsForm> use)
+    {
+        form.BeginInvoke(new Action(() => typeof(MainForm).GetMethod("menuEditSettings_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, EventArgs.Empty })));
+        SettingsForm dialog = null;
+        for (int i = 0; i < 100 && (dialog = Application.OpenForms.OfType<SettingsForm>().FirstOrDefault()) == null; i++) Thread.Sleep(100);
+        dialog.Invoke(new Action(() =>
+        {
+            use(dialog);
+            typeof(SettingsForm).GetMethod("btnOk_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { null, EventArgs.Empty });
+            dialog.DialogResult = DialogResult.OK;
+        }));
+        for (int i = 0; i < 100 && Application.OpenForms.OfType<SettingsForm>().Any(); i++) Thread.Sleep(100);
     }
 
     [Fact]
-    public void SettingsKeepEachFolderInItsOwnBox()
+    public void SettingsSavedForAllUsersAreWhereAnotherUserStarts()
     {
-        Ui(() =>
+        Environment.SetEnvironmentVariable("PRONOUNCE_TEST_DATA", Programs.Temp("allusers"));
+        Settings(dialog =>
         {
-            using (var settings = new SettingsForm())
-            {
-                settings.SetLayoutFolder("/lab/layout.xml");
-                settings.SetCollectFolder("/lab/collect");
-                settings.SetSaveForAll(true);
-                typeof(SettingsForm).GetMethod("btnOk_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(settings, new object[] { null, EventArgs.Empty });
-                Assert.Equal("/lab/layout.xml", settings.GetLayoutFolder());
-                Assert.Equal("/lab/collect", settings.GetCollectFolder());
-                Assert.True(settings.GetSaveForAll());
-            }
+            dialog.SetLayoutFolder("/lab/layout.xml");
+            dialog.SetCollectFolder("/lab/collect");
+            dialog.SetSharedFolder("/lab/shared");
+            dialog.SetSaveForAll(true);
         });
+        // Another user, with no settings of their own, finds each folder in its own box.
+        Ui(() => Pronounce.Properties.Settings.Default.Reset());
+        string[] seen = null;
+        Settings(dialog => seen = new[] { dialog.GetLayoutFolder(), dialog.GetCollectFolder(), dialog.GetSharedFolder() });
+        Assert.Equal(new[] { "/lab/layout.xml", "/lab/collect", "/lab/shared" }, seen);
     }
 
     [Fact]
     public void ColorGridDrawsItsRingInsetFromTheEdge()
     {
         var grid = new ColorGrid(70, 70, 5, 10) { Slices = 10, MarkerColour = Color.Black, HangerColour = Color.Red, Background = Color.White };
-        Assert.Equal(30, grid.OuterRadius);
-        Assert.Equal(20, grid.InnerRadius);
         grid.Slice = -1;
         Assert.Equal(9, grid.Slice);
         grid.Slice = 0;

@@ -11,18 +11,28 @@ static class Programs
     public static readonly string Bin = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "bin"));
     public static readonly string Registry = Temp("registry");
 
+    static readonly System.Reflection.FieldInfo ConfigSystem = typeof(System.Configuration.ConfigurationManager).GetField("configSystem", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
+    static readonly object OwnConfiguration = ConfigSystem.GetValue(null);
+
     static Programs()
     {
         // Mono reads these on first use, so the in-process registry is the same temporary one.
         Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Registry);
         Environment.SetEnvironmentVariable("MONO_EVENTLOG_TYPE", "local:" + Temp("eventlog"));
+        // Per-user settings (Mono keeps them under XDG_DATA_HOME) go to a temporary folder too.
+        Environment.SetEnvironmentVariable("XDG_DATA_HOME", Temp("userdata"));
         // One IPC client channel serves every test that calls a program's remoting object.
         System.Runtime.Remoting.Channels.ChannelServices.RegisterChannel(new System.Runtime.Remoting.Channels.Ipc.IpcClientChannel("tests" + Guid.NewGuid(), new System.Runtime.Remoting.Channels.BinaryClientFormatterSinkProvider()), false);
     }
 
-    /// <summary>Called before a test's first registry access, so the settings above are in place.</summary>
+    /// <summary>
+    /// Called before a test's first registry access, so the settings above are in place. The first SOAP
+    /// client made in this test domain hands Mono's configuration to System.Web, which has none of this
+    /// domain's appSettings: the domain's own configuration is put back.
+    /// </summary>
     public static void Prepare()
     {
+        ConfigSystem.SetValue(null, OwnConfiguration);
     }
 
     public static string Temp(string name)

@@ -90,9 +90,9 @@ internal static class HostDiscovery
                 }
             }
         }
-        catch (Exception ex)
+        catch (Exception)
         {
-            Console.WriteLine("Directory search failed: " + ex.Message);
+            // No directory to search: no names from it.
         }
         return names;
     }

@@ -105,6 +105,6 @@ internal static class Launcher
            false);
         // The about dialog runs modally; the main window opens only after it closes.
         Application.Run(about);
-        Application.Run(new MainForm(licenseState));
+        Application.Run(new MainForm(licenseState, message));
     }
 }

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Pronounce;
@@ -24,6 +26,7 @@ public sealed class MainForm : Form
     }
 
     private readonly LicenseForm.LicenseInfo license;
+    private readonly string licenseMessage;
     internal readonly List<Station> Stations = new List<Station>();
 
     private MenuStrip menu;
@@ -36,9 +39,13 @@ public sealed class MainForm : Form
     internal ToolStripStatusLabel statusLabel;
     private ToolTip toolTip;
 
-    public MainForm(LicenseForm.LicenseInfo license)
+    /// <summary>
+    /// The licence and the text Launcher's about splash shows for it.
+    /// </summary>
+    public MainForm(LicenseForm.LicenseInfo license, string licenseMessage)
     {
         this.license = license;
+        this.licenseMessage = licenseMessage;
         InitializeComponent();
         Localize();
         FormClosed += (s, e) => Stations.ForEach(station => station.Entry.Shutdown());
@@ -112,12 +119,18 @@ public sealed class MainForm : Form
         Stations.Remove(station);
         stationPanel.Controls.Remove(station.Button);
         station.Button.Dispose();
+        ShowSelectedCount();
     }
 
     internal void Select(Station station, bool selected)
     {
         station.Button.SetSelected(selected);
         station.Button.BorderStyle = selected ? BorderStyle.FixedSingle : BorderStyle.None;
+        ShowSelectedCount();
+    }
+
+    private void ShowSelectedCount()
+    {
         statusLabel.Text = string.Format(Launcher.resources.GetStringOrDefault(LocalizationKeys.textNumberOfWorkstations, "{0}"), SelectedStations().Count());
     }
 
@@ -221,6 +234,16 @@ public sealed class MainForm : Form
     private void menuEditSettings_Click(object sender, EventArgs e)
     {
         Pronounce.Properties.Settings settings = Pronounce.Properties.Settings.Default;
+        // Saved for all users: the layout file, collect folder and shared folder, one a line, in the
+        // all-users data folder. A user with none of their own starts from those.
+        string forAllUsers = Path.Combine(Environment.ExpandEnvironmentVariables(ConfigurationManager.AppSettings[Constants.AllUsersDataPathKey]), "Settings.txt");
+        if (string.IsNullOrEmpty(settings.LayoutFile + settings.CollectFolder + settings.SharedFolder) && File.Exists(forAllUsers))
+        {
+            string[] lines = File.ReadAllLines(forAllUsers);
+            settings.LayoutFile = lines[0];
+            settings.CollectFolder = lines[1];
+            settings.SharedFolder = lines[2];
+        }
         using (var dialog = new SettingsForm())
         {
             dialog.SetLayoutFolder(settings.LayoutFile);
@@ -234,6 +257,11 @@ public sealed class MainForm : Form
                 settings.SharedFolder = dialog.GetSharedFolder();
                 settings.SaveForAll = dialog.GetSaveForAll();
                 settings.Save();
+                if (settings.SaveForAll)
+                {
+                    Directory.CreateDirectory(Path.GetDirectoryName(forAllUsers));
+                    File.WriteAllLines(forAllUsers, new[] { settings.LayoutFile, settings.CollectFolder, settings.SharedFolder });
+                }
             }
         }
     }
@@ -242,7 +270,7 @@ public sealed class MainForm : Form
     {
         using (var about = new AboutForm())
         {
-            about.SetDetails(Application.ProductName, Application.ProductVersion, null, null, license.ProductVersion, null, false);
+            about.SetDetails(Application.ProductName, Application.ProductVersion, null, null, license.ProductVersion, licenseMessage, false);
             about.ShowDialog(this);
         }
     }

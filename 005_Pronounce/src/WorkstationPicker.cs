@@ -64,7 +64,7 @@ public sealed partial class WorkstationPicker : Form {
 		}
 
 		void btnListDom_Click( object sender, EventArgs e ) {
-			ddlHost.Text = Launcher.resources.GetString(LocalizationKeys.staSearching);
+			ddlHost.Text = Launcher.resources.GetString( LocalizationKeys.staSearching );
 			if( HostDiscovery.IsDomainMember() ) {
 				// This passes the host last set or confirmed, not the box text, which the status
 				// text has just replaced.
@@ -75,17 +75,17 @@ public sealed partial class WorkstationPicker : Form {
 		}
 
 		void btnListHosts_Click( object sender, EventArgs e ) {
-			ddlHost.Text = Launcher.resources.GetString(LocalizationKeys.staSearching);
+			ddlHost.Text = Launcher.resources.GetString( LocalizationKeys.staSearching );
 			HostDiscovery.DiscoverIntoComboBox( ddlHost, selectedHost, 5 );
 		}
 
 		void ApplyResourceText() {
-			Launcher.resources.LocalizeControl(btnOk, LocalizationKeys.btnOk );
-			Launcher.resources.LocalizeControl(btnCancel, LocalizationKeys.btnCancel );
-			Launcher.resources.LocalizeControl(label4, LocalizationKeys.lblHostAddress );
-			Launcher.resources.LocalizeControl(lblUrl, LocalizationKeys.lblWorkstationLabel );
+			Launcher.resources.LocalizeControl( btnOk, LocalizationKeys.btnOk );
+			Launcher.resources.LocalizeControl( btnCancel, LocalizationKeys.btnCancel );
+			Launcher.resources.LocalizeControl( label4, LocalizationKeys.lblHostAddress );
+			Launcher.resources.LocalizeControl( lblUrl, LocalizationKeys.lblWorkstationLabel );
 
-			toolTip.SetToolTip( btnListDom, Launcher.resources.GetString(LocalizationKeys.tipListDomainComputers) );
-			toolTip.SetToolTip( btnListHosts, Launcher.resources.GetString(LocalizationKeys.tipListHosts) );
+			toolTip.SetToolTip( btnListDom, Launcher.resources.GetString( LocalizationKeys.tipListDomainComputers ) );
+			toolTip.SetToolTip( btnListHosts, Launcher.resources.GetString( LocalizationKeys.tipListHosts ) );
 		}
 }

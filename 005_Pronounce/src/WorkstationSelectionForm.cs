@@ -43,7 +43,7 @@ public sealed partial class WorkstationSelectionForm : Form {
 
 
 		void btnListHosts_Click( object sender, EventArgs e ) {
-			textBox1.Text = Launcher.resources.GetString(LocalizationKeys.staSearching);
+			textBox1.Text = Launcher.resources.GetString( LocalizationKeys.staSearching );
 			btnListDom.Enabled = false;
 			btnListHosts.Enabled = false;
 			HostDiscovery.DiscoverIntoListBox( lList, 5 );
@@ -60,7 +60,7 @@ public sealed partial class WorkstationSelectionForm : Form {
 		void btnListDom_Click( object sender, EventArgs e ) {
 			btnListDom.Enabled = false;
 			btnListHosts.Enabled = false;
-			textBox1.Text = Launcher.resources.GetString(LocalizationKeys.staSearching);
+			textBox1.Text = Launcher.resources.GetString( LocalizationKeys.staSearching );
 			if( HostDiscovery.IsDomainMember() ) {
 				HostDiscovery.FillListBoxFromDirectory( lList );
 			}
@@ -82,13 +82,13 @@ public sealed partial class WorkstationSelectionForm : Form {
 		}
 
 		void ApplyResourceText() {
-			Launcher.resources.LocalizeControl(btnOk, LocalizationKeys.btnOk );
-			Launcher.resources.LocalizeControl(btnCancel, LocalizationKeys.btnCancel );
+			Launcher.resources.LocalizeControl( btnOk, LocalizationKeys.btnOk );
+			Launcher.resources.LocalizeControl( btnCancel, LocalizationKeys.btnCancel );
 
-			Launcher.resources.LocalizeControl(lblHostAddresses, LocalizationKeys.lblHostAddresses );
-			Launcher.resources.LocalizeControl(label5, LocalizationKeys.titleAddWorkstations );
+			Launcher.resources.LocalizeControl( lblHostAddresses, LocalizationKeys.lblHostAddresses );
+			Launcher.resources.LocalizeControl( label5, LocalizationKeys.titleAddWorkstations );
 
-			toolTip.SetToolTip( btnListDom, Launcher.resources.GetString(LocalizationKeys.tipListDomainComputers) );
-			toolTip.SetToolTip( btnListHosts, Launcher.resources.GetString(LocalizationKeys.tipListHosts) );
+			toolTip.SetToolTip( btnListDom, Launcher.resources.GetString( LocalizationKeys.tipListDomainComputers ) );
+			toolTip.SetToolTip( btnListHosts, Launcher.resources.GetString( LocalizationKeys.tipListHosts ) );
 		}
 }

@@ -33,7 +33,8 @@ namespace Pronounce
         {
             IPronounceCallback callback = OperationContext.Current.GetCallbackChannel<IPronounceCallback>();
             lock (subscribers) subscribers.Add(callback);
-            Send("host " + Environment.MachineName, "user " + Environment.UserName, "countsentences " + Sentences, "currentposition " + position, "status ready");
+            // The greeting goes to the new subscriber only: the others' state stays as it is.
+            SendTo(new[] { callback }, "host " + Environment.MachineName, "user " + Environment.UserName, "countsentences " + Sentences, "currentposition " + position, "status ready");
         }
 
         public void UnsubscribeToEvents()
@@ -97,6 +98,11 @@ namespace Pronounce
         {
             IPronounceCallback[] targets;
             lock (subscribers) targets = subscribers.ToArray();
+            SendTo(targets, events);
+        }
+
+        void SendTo(IPronounceCallback[] targets, params string[] events)
+        {
             foreach (IPronounceCallback target in targets)
             {
                 try
