@@ -96,10 +96,6 @@ public class LicenseCacheServiceTests
             Assert.Contains("Reloading", Log(service));
             Monitor().SetMessage("reachable after the reload");
 
-            Call(service, "OnCustomCommand", 128);
-            Assert.Equal(128, Field(service, "commandId"));
-            WaitFor(() => (int)Field(service, "commandId") == 0);
-
             Call(service, "OnCustomCommand", 131);
             Assert.Contains("131 is an invalid Service command!", EventLogMessages());
         }

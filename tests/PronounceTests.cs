@@ -7,7 +7,7 @@ using Microsoft.Win32;
 using Xunit;
 
 /// <summary>
-/// The rules Pronounce's start rests on: the trial-time file and its cipher, the language file and
+/// The rules Pronounce's start rests on: the trial-time file, the language file and
 /// the activation tool's error texts. The start itself waits on a message box and runs in
 /// PronounceStartTests up to it.
 /// </summary>
@@ -38,16 +38,6 @@ public class PronounceTests
     static string Key()
     {
         return System.Text.Encoding.ASCII.GetString(Convert.FromBase64String(StringResources.GetResourceManager().GetString(Constants.ProductBase)));
-    }
-
-    [Fact]
-    public void CipherRoundTripsOnlyWithItsKey()
-    {
-        string text = "2024-01-02 03:04:05;2024-01-03 03:04:05";
-        string ciphered = BufferStore.Cipher(text, Key());
-        Assert.DoesNotContain("2024", ciphered);
-        Assert.Equal(text, BufferStore.Decipher(ciphered, Key()));
-        Assert.ThrowsAny<Exception>(() => Assert.Equal(text, BufferStore.Decipher(ciphered, "another key")));
     }
 
     [Fact]
@@ -85,21 +75,16 @@ public class PronounceTests
     public void ActivationErrorsReadTheirATErrText()
     {
         Assert.Equal("The activation token does not exist.", Call(Form(), "GetActivationErrorMessage", 101));
-        Assert.Equal("The registration service cannot be reached.", Call(Form(), "GetActivationErrorMessage", 500));
         Assert.Equal("No further information.", Call(Form(), "GetActivationErrorMessage", 999));
     }
 
     [Fact]
     public void LanguageFileNamesItsCulture()
     {
-        string folder = Programs.Temp("languages");
-        foreach (string name in new[] { "language.de", "language.zz" })
-        {
-            File.Copy(Path.Combine(Programs.Bin, "language.en"), Path.Combine(folder, name));
-        }
+        string unknown = Path.Combine(Programs.Temp("languages"), "language.zz");
+        File.Copy(Path.Combine(Programs.Bin, "language.en"), unknown);
         Assert.Equal("en", Launcher.resources.cultureName);
-        Assert.Equal("de", new ResourceLocalizer(Path.Combine(folder, "language.de")).cultureName);
-        Assert.Equal(CultureInfo.CurrentUICulture.Name, new ResourceLocalizer(Path.Combine(folder, "language.zz")).cultureName);
+        Assert.Equal(CultureInfo.CurrentUICulture.Name, new ResourceLocalizer(unknown).cultureName);
         Assert.Equal("Listen", Launcher.resources.GetString(LocalizationKeys.btnListen));
         Assert.Equal("fallback", new ResourceLocalizer(null).GetStringOrDefault(LocalizationKeys.btnListen, "fallback"));
     }

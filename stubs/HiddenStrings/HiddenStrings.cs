@@ -1,7 +1,7 @@
 // STAND-IN, not the product's code: the hidden-string accessors that Pronounce (StringTable) and the
 // activation tool (CallerValidator) call. The real ones read an obfuscator's string table that is not
-// in the repository. By the owner's rule nothing is decoded: each id comes back as its decimal text.
-// Two ids of the activation tool need a usable form (see shared DESIGN.md): the default culture is
+// in the repository. Nothing is decoded: each id comes back as its decimal text.
+// Two ids of the activation tool need a usable form: the default culture is
 // the invariant one (""), and the licence-verification public key is that of an RSA key pair made in
 // memory here, whose private half is never kept, so no licence can ever verify.
 using System;

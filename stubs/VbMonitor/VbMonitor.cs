@@ -2,7 +2,8 @@
 // service starts it from its own folder with -service; this stand-in reports to the service through
 // RObjects' RemoteActionObject (ipc://LorveViaMonitor/RemoteActionObject): a message that it started,
 // then the licence list it reads from the licence keys under HKLM SOFTWARE\Pridelio\Licenses\Common
-// (one subkey a licence, named by its SWID; its values, where present, fill the other fields).
+// (one subkey a licence, named by its SWID; its "expires" value, where present, makes it time-limited).
+// It fills only what the service reads of each LicInfo: swid, timelimited and expires.
 using System;
 using System.Collections.Generic;
 using System.Runtime.Remoting.Channels;
@@ -31,18 +32,9 @@ public static class VbMonitor
             {
                 using (RegistryKey key = common.OpenSubKey(swid))
                 {
-                    var licence = new LicInfo
-                    {
-                        swid = swid,
-                        code = key.GetValue("code") as string,
-                        name = key.GetValue("name") as string,
-                        user = key.GetValue("user") as string,
-                        numberofclients = Convert.ToInt32(key.GetValue("numberofclients", 0)),
-                        expires = key.GetValue("expires") as string,
-                    };
+                    var licence = new LicInfo { swid = swid, expires = key.GetValue("expires") as string };
                     DateTime expires;
                     licence.timelimited = DateTime.TryParse(licence.expires, out expires);
-                    licence.daysleft = licence.timelimited ? Math.Max(0, (int)(expires - DateTime.Now).TotalDays) : 0;
                     licences.Add(licence);
                 }
             }
