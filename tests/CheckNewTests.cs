@@ -27,9 +27,10 @@ public class CheckNewTests
     {
         using (var server = new HttpFiles())
         {
-            server.Files["checknew_release.xml"] = "1.2.0.0|2024-05-01|" + server.Url + "setup.zip";
-            Assert.Equal(0, Check(server.Url));
-            Assert.Equal(new[] { "checknew_release.xml" }, server.Requested);
+            // The URL's path keeps its capitals.
+            server.Files["Demo/checknew_release.xml"] = "1.2.0.0|2024-05-01|" + server.Url + "setup.zip";
+            Assert.Equal(0, Check(server.Url + "Demo/"));
+            Assert.Equal(new[] { "Demo/checknew_release.xml" }, server.Requested);
             Assert.False(File.Exists(Path.Combine(folder, "launched.txt")));
         }
     }

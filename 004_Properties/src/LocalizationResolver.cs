@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.IO;
 using System.Resources;
 
 internal sealed partial class LocalizationResolver
@@ -22,9 +23,9 @@ internal sealed partial class LocalizationResolver
         try
         {
             _resxSet = new ResXResourceSet( resourceFile );
-            // Culture is the second dot-separated part of the path, so "strings.de.resx" gives
+            // Culture is the second dot-separated part of the file name, so "strings.de.resx" gives
             // "de"; otherwise the current UI culture is used.
-            string[] langCodes = resourceFile.Split('.');
+            string[] langCodes = Path.GetFileName(resourceFile).Split('.');
             CultureName = ( isValidLanguageCode( langCodes[1]) ? langCodes[1] : CultureInfo.CurrentUICulture.Name );
 
         }

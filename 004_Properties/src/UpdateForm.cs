@@ -57,7 +57,7 @@ public sealed partial class UpdateForm : Form
         Initialize();
         InitializeComponent();
 
-        this.url = args[0].ToLower();
+        this.url = args[0];
         this.installedversion = new Version(args[1].ToLower());
         this.appname = args[2];
 
