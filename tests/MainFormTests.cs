@@ -105,8 +105,14 @@ public class MainFormTests : IDisposable
         Assert.Equal(0, Ui(() => second.Button.GetValue()));
 
         // The dial: a click low in its ring is step 5 of 10.
-        Ui(() => form.dial.GetType().GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(object), typeof(MouseEventArgs) }, null).Invoke(form.dial, new object[] { form.dial, new MouseEventArgs(MouseButtons.Left, 1, 35, 60, 0) }));
+        Action<int, int> click = (x, y) => Ui(() => form.dial.GetType().GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(object), typeof(MouseEventArgs) }, null).Invoke(form.dial, new object[] { form.dial, new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) }));
+        click(35, 60);
         WaitFor(() => first.Button.GetValue() == 5);
+        // Of 7 steps, a click just left of the top is the last, 6, and the dial keeps it as its value.
+        Ui(() => form.dial.SetStepCount(7));
+        click(34, 10);
+        WaitFor(() => first.Button.GetValue() == 6);
+        Assert.Equal(6, Ui(() => form.dial.GetCurrentValue()));
 
         // A command the workstation does not know comes back as an errormessage.
         Ui(() => form.Send("bogus"));
@@ -122,6 +128,11 @@ public class MainFormTests : IDisposable
         Ui(() => form.Remove(first));
         Assert.Equal(new[] { second }, Ui(() => form.Stations.ToArray()));
         Assert.Equal("0 workstations selected", Ui(() => form.statusLabel.Text));
+
+        // Reconnected where no workstation answers: the button's dial is cleared and the failure shows.
+        var grid = (ColorGrid)typeof(SpeechButton).GetField("speedman", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(second.Button);
+        Assert.Equal(new[] { 0, 0 }, Ui(() => { second.Address = "localhost:" + HttpFiles.FreePort(); form.Reconnect(second); return new[] { grid.Slices, grid.Slice }; }));
+        WaitFor(() => Text(second.Button, "labSlow") == "errchannelnotopen");
     }
 
     /// <summary>Edit → Settings as the menu opens it: the dialog is filled or read, then closed with OK.</summary>

@@ -16,6 +16,7 @@ public enum TransportKind { net_tcp, net_pipe, };
 internal sealed class FileEntry : IPronounceCallback
 {
 	private IPronounceSvc SvcProxy;
+	private DuplexChannelFactory<IPronounceSvc> SvcFactory;
 	private String SvcName;
 	private TransportKind SvcType;
 
@@ -88,6 +89,8 @@ internal sealed class FileEntry : IPronounceCallback
 			}
 			catch { }
 		}
+		// Releases the factory and any channel of it still open or faulted.
+		if (SvcFactory != null) SvcFactory.Abort();
 	}
 
 	private void ClientOpen(string pno_name, TransportKind pno_type)	
@@ -105,7 +108,14 @@ internal sealed class FileEntry : IPronounceCallback
 
 	private void bgWorker_DoWork(object sender, DoWorkEventArgs e)
 	{
-		OpenChannel(SvcName, SvcType);
+		try
+		{
+			OpenChannel(SvcName, SvcType);
+		} catch (Exception)
+		{
+			// Mono's net.tcp CreateChannel connects at once, so an unreachable host fails here.
+			PronounceSvcReceiveEvent?.Invoke(this, CommandHelper.FormatCommand(cmd.status, status.errchannelnotopen));
+		}
 	}
 
 	private void OpenChannel(string pno_name, TransportKind pno_type)
@@ -135,8 +145,8 @@ internal sealed class FileEntry : IPronounceCallback
 
 		Console.WriteLine("Address created: " + watch.ElapsedMilliseconds.ToString());
 
-		DuplexChannelFactory<IPronounceSvc> RemoteChannelFactory = new DuplexChannelFactory<IPronounceSvc>(this, RemoteBinding, RemoteAddress);
-		SvcProxy = RemoteChannelFactory.CreateChannel();
+		SvcFactory = new DuplexChannelFactory<IPronounceSvc>(this, RemoteBinding, RemoteAddress);
+		SvcProxy = SvcFactory.CreateChannel();
 		((IContextChannel)SvcProxy).OperationTimeout = new TimeSpan(0, 0, 3);
 
 		Console.WriteLine("Channel created: " + watch.ElapsedMilliseconds.ToString());
@@ -164,6 +174,8 @@ internal sealed class FileEntry : IPronounceCallback
 		} catch(Exception ex)
 		{
 			Console.WriteLine("Failed to open suspected machine " + SvcName + ": " + ex.Message);
+			((IContextChannel)SvcProxy).Abort();
+			PronounceSvcReceiveEvent?.Invoke(this, CommandHelper.FormatCommand(cmd.status, status.errchannelnotopen));
 		}
 	}
 
@@ -195,7 +207,7 @@ internal sealed class FileEntry : IPronounceCallback
 
 	private void bgw2_DoWork(object sender, DoWorkEventArgs e)
 	{
-		PronounceSvcReceiveEvent(this, e.Argument.ToString());  
+		PronounceSvcReceiveEvent?.Invoke(this, e.Argument.ToString());  
 	}
 
 	#region Public methods
@@ -219,15 +231,16 @@ internal sealed class FileEntry : IPronounceCallback
 		}
 		catch (Exception)
 		{
-			PronounceSvcReceiveEvent(this, CommandHelper.FormatCommand(cmd.status, status.errsendfailed));
+			PronounceSvcReceiveEvent?.Invoke(this, CommandHelper.FormatCommand(cmd.status, status.errsendfailed));
 			return;
 		}
-		PronounceSvcReceiveEvent(this, CommandHelper.FormatCommand(cmd.status, status.errchannelnotopen));
+		PronounceSvcReceiveEvent?.Invoke(this, CommandHelper.FormatCommand(cmd.status, status.errchannelnotopen));
 	}
 
 	public CommunicationState GetState()
 	{
-		return ((IContextChannel)SvcProxy).State;
+		// No channel yet (still opening, or no name given) counts as not opened.
+		return SvcProxy == null ? CommunicationState.Created : ((IContextChannel)SvcProxy).State;
 	}
 
 	public string GetServerAddress()

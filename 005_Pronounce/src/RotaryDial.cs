@@ -160,11 +160,12 @@ public sealed class RotaryDial : UserControl
                     ptDeg += 360;
                 }
                 // compute the denominator for the division
-                double denox = iSlices > 0 ? 360 / iSlices : 360;
+                double denox = iSlices > 0 ? 360.0 / iSlices : 360;
                 // get the slice at which the point lands in
                 int slice = (int)Math.Floor(ptDeg / denox);
                 // plot a new dial
                 dialer.Slice = slice;
+                iGroundValue = slice;
                 this.BackgroundImage = (Image)dialer.GetImage();
                 // do the callbacks
                 if (delGroundClick != null) delGroundClick(this, slice);

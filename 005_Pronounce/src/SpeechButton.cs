@@ -143,6 +143,8 @@ public sealed class SpeechButton : UserControl
         // not redraw.
         iSelectedSpeed = 0;
         iTotalSpeeds = 0;
+        speedman.Slices = iTotalSpeeds;
+        speedman.Slice = iSelectedSpeed;
         strLastSelection = String.Empty;
         strCurentSelection = String.Empty;
         SetSegmentColors(null);

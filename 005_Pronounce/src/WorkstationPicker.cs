@@ -48,7 +48,7 @@ public sealed partial class WorkstationPicker : Form {
 		}
 
 		/// <summary>
-		/// OK never reads the radio buttons, so GetProtocol returns the value last set here.
+		/// Checks the radio button of the protocol; OK reads the choice back.
 		/// </summary>
 		public void SetProtocol( TransportKind value ) {
 			protocol = value;
@@ -61,6 +61,7 @@ public sealed partial class WorkstationPicker : Form {
 			// A blank address falls back to the host name, e.g. host LAB-07 with no address gives
 			// LAB-07 for both.
 			selectedAddress = txtUrl.Text.Length > 0 ? txtUrl.Text : selectedHost;
+			protocol = rdoPipe.Checked ? TransportKind.net_pipe : TransportKind.net_tcp;
 		}
 
 		void btnListDom_Click( object sender, EventArgs e ) {
