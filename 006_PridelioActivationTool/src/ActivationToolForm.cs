@@ -265,6 +265,7 @@ namespace Pridelio.ActivationTool {
             CustomMessageBox box = new CustomMessageBox(message);
             box.StartPosition = FormStartPosition.CenterParent;
             box.ShowDialog(this);
+            box.Dispose();
         }
 
         private void closeButton_Click(object sender, EventArgs e) {

@@ -49,6 +49,7 @@ namespace Pridelio.ActivationTool {
             mg.MessageLabel.Text = message;
 
             DialogResult res = mg.ShowDialog();
+            mg.Dispose();
             switch (res) {
                 case DialogResult.Yes:
                     if (onYesDelegate != null) {

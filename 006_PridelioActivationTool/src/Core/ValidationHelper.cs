@@ -69,6 +69,7 @@ namespace Pridelio.ActivationTool.Core
                 CustomMessageBox cmb = new CustomMessageBox(msg);
                 cmb.StartPosition = FormStartPosition.CenterParent;
                 cmb.ShowDialog(_parent);
+                cmb.Dispose();
             }
 
         }
