@@ -31,6 +31,7 @@ internal sealed class ComponentRegistryInfo
         componentName = (string)componentKey.GetValue("VALUE_NAME_19");
         folder = (string)componentKey.GetValue("VALUE_NAME_13");
         fileName = (string)componentKey.GetValue("VALUE_NAME_20");
+        componentKey.Close();
         // Path.Combine throws ArgumentNullException if either registry value is missing, so both
         // must exist once the key opens.
         fullPath = Path.Combine(folder, fileName);

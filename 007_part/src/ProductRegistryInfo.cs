@@ -42,6 +42,7 @@ internal sealed class ProductRegistryInfo
         language = (string)productKey.GetValue("VALUE_NAME_16");
         executablePath = (string)productKey.GetValue("VALUE_NAME_17");
         serviceKey = (string)productKey.GetValue("VALUE_NAME_18");
+        productKey.Close();
         // GetFileName returns null when executablePath is null, so a missing VALUE_NAME_17 leaves
         // executableName null.
         executableName = Path.GetFileName(executablePath);

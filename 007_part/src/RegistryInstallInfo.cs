@@ -52,6 +52,7 @@ internal sealed class RegistryInstallInfo
         registryValue10 = (string)key.GetValue("VALUE_NAME_10");
         registryValue11 = (string)key.GetValue("VALUE_NAME_11");
         registryValue12 = (string)key.GetValue("VALUE_NAME_12");
+        key.Close();
         // Built even when VALUE_NAME_08 is missing, in which case the subkey part is empty.
         registryPath = "REGISTRY_PATH_PREFIX" + rootName + "REGISTRY_SEPARATOR" + subKeyName;
         // The full path is always the registry path with the fixed suffix appended.

@@ -25,12 +25,13 @@ public sealed partial class ServiceControlInstaller : Installer
 
         // kill service if running
         controller = new System.ServiceProcess.ServiceController("Lorvevia Service");
-        // Stop only asks the service to stop and does not wait, so the service may still be
-        // stopping when this returns.
+        // Waits until the service has stopped, so Commit finds it stopped and can start it.
         if (controller.Status != ServiceControllerStatus.Stopped)
         {
             controller.Stop();
+            controller.WaitForStatus(ServiceControllerStatus.Stopped);
         }
+        controller.Dispose();
     }
     /// <summary>
     /// Commit runs only after every installer in the transaction succeeded, so the service is
@@ -49,6 +50,7 @@ public sealed partial class ServiceControlInstaller : Installer
         {
             controller.Start();
         }
+        controller.Dispose();
     }
     // Override the 'Rollback' method.
     public override void Rollback(System.Collections.IDictionary savedState)
