@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
@@ -129,25 +130,35 @@ public class MainFormTests : IDisposable
         Assert.Equal(new[] { second }, Ui(() => form.Stations.ToArray()));
         Assert.Equal("0 workstations selected", Ui(() => form.statusLabel.Text));
 
-        // Reconnected where no workstation answers: the button's dial is cleared and the failure shows.
+        // Reconnected where no workstation answers (the port takes the connection, then resets it): the
+        // button's dial is cleared and the failure shows.
         var grid = (ColorGrid)typeof(SpeechButton).GetField("speedman", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(second.Button);
-        Assert.Equal(new[] { 0, 0 }, Ui(() => { second.Address = "localhost:" + HttpFiles.FreePort(); form.Reconnect(second); return new[] { grid.Slices, grid.Slice }; }));
+        var silent = new TcpListener(IPAddress.Loopback, 0);
+        silent.Start();
+        Assert.Equal(new[] { 0, 0 }, Ui(() => { second.Address = "localhost:" + ((IPEndPoint)silent.LocalEndpoint).Port; form.Reconnect(second); return new[] { grid.Slices, grid.Slice }; }));
+        silent.Stop();
         WaitFor(() => Text(second.Button, "labSlow") == "errchannelnotopen");
     }
 
-    /// <summary>Edit → Settings as the menu opens it: the dialog is filled or read, then closed with OK.</summary>
+    /// <summary>
+    /// Edit → Settings as the menu opens it: once its dialog is shown and idle, the dialog is filled or
+    /// read, then closed with OK; the menu handler saves after that.
+    /// </summary>
     void Settings(Action<SettingsForm> use)
     {
-        form.BeginInvoke(new Action(() => typeof(MainForm).GetMethod("menuEditSettings_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, EventArgs.Empty })));
-        SettingsForm dialog = null;
-        for (int i = 0; i < 100 && (dialog = Application.OpenForms.OfType<SettingsForm>().FirstOrDefault()) == null; i++) Thread.Sleep(100);
-        dialog.Invoke(new Action(() =>
+        EventHandler idle = null;
+        idle = (s, e) =>
         {
+            SettingsForm dialog = Application.OpenForms.OfType<SettingsForm>().FirstOrDefault(f => f.Visible);
+            if (dialog == null) return;
+            Application.Idle -= idle;
             use(dialog);
             typeof(SettingsForm).GetMethod("btnOk_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { null, EventArgs.Empty });
             dialog.DialogResult = DialogResult.OK;
-        }));
-        for (int i = 0; i < 100 && Application.OpenForms.OfType<SettingsForm>().Any(); i++) Thread.Sleep(100);
+        };
+        Ui(() => Application.Idle += idle);
+        IAsyncResult handled = form.BeginInvoke(new Action(() => typeof(MainForm).GetMethod("menuEditSettings_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, EventArgs.Empty })));
+        Assert.True(handled.AsyncWaitHandle.WaitOne(10000), "the settings dialog stayed open");
     }
 
     [Fact]
