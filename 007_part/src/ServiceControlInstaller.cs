@@ -45,7 +45,7 @@ public sealed partial class ServiceControlInstaller : Installer
 
         // start service
         controller = new System.ServiceProcess.ServiceController("Lorvevia Service");
-        // Start also does not wait; a service already running is left as it is.
+        // Start does not wait; a service already running is left as it is.
         if (controller.Status != ServiceControllerStatus.Running)
         {
             controller.Start();
