@@ -31,24 +31,23 @@ namespace camigration
 
         static void copyLocalMachineSubKeys(string keyFrom, string keyTo)
         {
-            string[] subKeys = new string[0];
-            RegistryKey userPronunceKey = Registry.LocalMachine.OpenSubKey(keyFrom);
-            if (userPronunceKey != null)
+            RegistryKey sourceKey = Registry.LocalMachine.OpenSubKey(keyFrom);
+            if (sourceKey != null)
             {
-                subKeys = userPronunceKey.GetSubKeyNames();
+                string[] subKeys = sourceKey.GetSubKeyNames();
                 // The target key is created only when the source has at least one subkey, so an
                 // empty or missing source leaves the registry untouched.
                 if (subKeys.Length > 0)
                 {
-                    RegistryKey licensedPronounceKey = Registry.LocalMachine.CreateSubKey(keyTo);
-                    if (licensedPronounceKey != null)
+                    RegistryKey targetKey = Registry.LocalMachine.CreateSubKey(keyTo);
+                    if (targetKey != null)
                     {
                         foreach (string subKey in subKeys)
                         {
                             // Only the subkey name is created under the target; the subkey's
                             // values and nested keys are not copied. If the name already exists,
                             // CreateSubKey opens it instead of failing.
-                            licensedPronounceKey.CreateSubKey(subKey);
+                            targetKey.CreateSubKey(subKey);
                         }
                     }
                 }

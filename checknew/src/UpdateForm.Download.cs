@@ -139,7 +139,7 @@ public sealed partial class UpdateForm
         }
     }
 
-    private void Form1_Closed(object sender, FormClosedEventArgs e)
+    private void UpdateForm_Closed(object sender, FormClosedEventArgs e)
     {
         Application.Exit();
     }

@@ -99,7 +99,7 @@ public sealed partial class UpdateForm : Form
         // One Downloadfile method serves both the completion and progress events.
         webclient.DownloadFileCompleted += new AsyncCompletedEventHandler(Downloadfile);
         webclient.DownloadProgressChanged += new DownloadProgressChangedEventHandler(Downloadfile);
-        this.FormClosed += new FormClosedEventHandler(this.Form1_Closed);
+        this.FormClosed += new FormClosedEventHandler(this.UpdateForm_Closed);
         if (!this.silentmode)
         {
             this.Show();
@@ -108,7 +108,7 @@ public sealed partial class UpdateForm : Form
         {
             // In silent mode the window is never shown, and Downloadfile starts at once with null
             // event args, so it must accept null.
-            Downloadfile(this, (EventArgs)null);
+            Downloadfile(this, null);
         }
     }
 
