@@ -91,7 +91,7 @@ public class MainFormTests : IDisposable
         MainForm.Station first = Ui(() => form.Stations[0]);
         MainForm.Station second = Ui(() => form.Stations[1]);
         Assert.Equal(2, Ui(() => form.Stations.Count));
-        WaitFor(() => form.Stations.All(s => s.Button.GetSegmentCount() == 10 && Text(s.Button, "labSlow") == "ready"));
+        WaitFor(() => form.Stations.All(s => s.Button.GetSegmentCount() == 10 && Text(s.Button, "labSubtitle") == "ready"));
         Assert.Equal(names[0], Ui(() => first.Button.GetCaption()));
 
         // A click on a button selects it; the commands go to the selected ones only.
@@ -117,7 +117,7 @@ public class MainFormTests : IDisposable
 
         // A command the workstation does not know comes back as an errormessage.
         Ui(() => form.Send("bogus"));
-        WaitFor(() => form.statusLabel.Text.Contains("unknown command: bogus") && Text(first.Button, "labSlow") == "errgeneric");
+        WaitFor(() => form.statusLabel.Text.Contains("unknown command: bogus") && Text(first.Button, "labSubtitle") == "errgeneric");
 
         // Properties: the other workstation's address reconnects this button there.
         Ui(() => { first.Address = names[1]; form.Reconnect(first); });
@@ -132,12 +132,12 @@ public class MainFormTests : IDisposable
 
         // Reconnected where no workstation answers (the port takes the connection, then resets it): the
         // button's dial is cleared and the failure shows.
-        var grid = (ColorGrid)typeof(SpeechButton).GetField("speedman", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(second.Button);
+        var grid = (ColorGrid)typeof(SpeechButton).GetField("dialGrid", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(second.Button);
         var silent = new TcpListener(IPAddress.Loopback, 0);
         silent.Start();
         Assert.Equal(new[] { 0, 0 }, Ui(() => { second.Address = "localhost:" + ((IPEndPoint)silent.LocalEndpoint).Port; form.Reconnect(second); return new[] { grid.Slices, grid.Slice }; }));
         silent.Stop();
-        WaitFor(() => Text(second.Button, "labSlow") == "errchannelnotopen");
+        WaitFor(() => Text(second.Button, "labSubtitle") == "errchannelnotopen");
     }
 
     /// <summary>
@@ -182,7 +182,7 @@ public class MainFormTests : IDisposable
     [Fact]
     public void ColorGridDrawsItsRingInsetFromTheEdge()
     {
-        var grid = new ColorGrid(70, 70, 5, 10) { Slices = 10, MarkerColour = Color.Black, HangerColour = Color.Red, Background = Color.White };
+        var grid = new ColorGrid(70, 70, 5, 10) { Slices = 10, MarkerColour = Color.Black, DefaultSliceColour = Color.Red, Background = Color.White };
         grid.Slice = -1;
         Assert.Equal(9, grid.Slice);
         grid.Slice = 0;

@@ -196,9 +196,9 @@ public sealed partial class AboutForm : Form
 		base.ShowIcon = false;
 		base.ShowInTaskbar = false;
 		base.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
-		base.Load += new System.EventHandler(this.Form8_Load);
-		base.Shown += new System.EventHandler(this.Form8_Shown);
-		base.Paint += new System.Windows.Forms.PaintEventHandler(this.Form8_Paint);
+		base.Load += new System.EventHandler(this.AboutForm_Load);
+		base.Shown += new System.EventHandler(this.AboutForm_Shown);
+		base.Paint += new System.Windows.Forms.PaintEventHandler(this.AboutForm_Paint);
 		((System.ComponentModel.ISupportInitialize)this._imgBackground).EndInit();
 		((System.ComponentModel.ISupportInitialize)this._imgPoweredBy).EndInit();
 		((System.ComponentModel.ISupportInitialize)this._imgProPack).EndInit();

@@ -22,7 +22,7 @@ public sealed partial class AboutForm : Form
 		Close();
 	}
 
-	private void Form8_Load(object sender, EventArgs e)
+	private void AboutForm_Load(object sender, EventArgs e)
 	{
 		Localize();
 		// The form takes the background image's size, since the picture box auto-sizes to its
@@ -45,7 +45,7 @@ public sealed partial class AboutForm : Form
 		_imgProPack.Parent = _imgBackground;
 	}
 
-	private void Form8_Paint(object sender, PaintEventArgs e)
+	private void AboutForm_Paint(object sender, PaintEventArgs e)
 	{
 		// Each paint rebuilds the form's window shape as a rounded rectangle with 11-pixel corner
 		// ellipses; the +1 on the right and bottom is needed because that edge of the region is
@@ -57,7 +57,7 @@ public sealed partial class AboutForm : Form
 		DeleteObject(rgn);
 	}
 
-	private void Form8_Shown(object sender, EventArgs e)
+	private void AboutForm_Shown(object sender, EventArgs e)
 	{
 		Invalidate();
 		TopMost = true;

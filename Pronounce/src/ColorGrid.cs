@@ -17,7 +17,7 @@ internal sealed class ColorGrid
     public int Slices;
     public Color Background = Color.White;
     public Color MarkerColour = Color.Black;
-    public Color HangerColour = Color.LightGray;
+    public Color DefaultSliceColour = Color.LightGray;
     public Color[] SliceColours;
 
     public ColorGrid(int width, int height, int margin, int thickness)
@@ -62,7 +62,7 @@ internal sealed class ColorGrid
             float sweep = 360f / Slices;
             for (int i = 0; i < Slices; i++)
             {
-                Color colour = i == slice ? MarkerColour : SliceColours != null && i < SliceColours.Length ? SliceColours[i] : HangerColour;
+                Color colour = i == slice ? MarkerColour : SliceColours != null && i < SliceColours.Length ? SliceColours[i] : DefaultSliceColour;
                 using (var brush = new SolidBrush(colour))
                 {
                     g.FillPie(brush, bounds.X, bounds.Y, bounds.Width, bounds.Height, -90f + i * sweep, sweep);

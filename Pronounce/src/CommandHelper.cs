@@ -27,23 +27,23 @@ public sealed class CommandHelper
 	{
 		String[] words = message.Split(new Char[] { ' ' }, 2);
 		string command = words[0];
-		cmd lcd;
+		cmd parsed;
 		try
 		{
-			lcd = (cmd)System.Enum.Parse(typeof(cmd), command);
+			parsed = (cmd)System.Enum.Parse(typeof(cmd), command);
 		} catch
 		{
-			lcd = cmd.unknown;
+			parsed = cmd.unknown;
 		}
 
-		return lcd;
+		return parsed;
 	}
 
 	public static string ParseArguments(string message)
 	{
 		string[] words = message.Split(new Char[] { ' ' }, 2);
-		string svalue = (words.Count() > 1) ? words[1] : String.Empty;
+		string argument = (words.Count() > 1) ? words[1] : String.Empty;
 
-		return svalue;
+		return argument;
 	}
 }

@@ -21,38 +21,38 @@ internal sealed class FileEntry : IPronounceCallback
 	private TransportKind SvcType;
 
 	public delegate void MessageHandler(object sender, string e);
-	public delegate void TextHandler(String as_at);
+	public delegate void TextHandler(String text);
 
 	public string activeHost;
 	public string hostMessage;
 	public string userMessage;
 
-	private Timer noptimer;
+	private Timer nopTimer;
 
 	private event MessageHandler PronounceSvcReceiveEvent;
 
 	public void AddMessageHandler(MessageHandler phandler)
 	{
-		MessageHandler v = this.PronounceSvcReceiveEvent;
-		MessageHandler a, b;
+		MessageHandler eventHandler = this.PronounceSvcReceiveEvent;
+		MessageHandler eventHandlerUpdate, comboEventHandler;
 		do
 		{
-			a = v;
-			b = (MessageHandler)Delegate.Combine(a, phandler);
-			v = System.Threading.Interlocked.CompareExchange(ref PronounceSvcReceiveEvent, b, a);
-		} while (v != a);
+			eventHandlerUpdate = eventHandler;
+			comboEventHandler = (MessageHandler)Delegate.Combine(eventHandlerUpdate, phandler);
+			eventHandler = System.Threading.Interlocked.CompareExchange(ref PronounceSvcReceiveEvent, comboEventHandler, eventHandlerUpdate);
+		} while (eventHandler != eventHandlerUpdate);
 	}
 
 	public void RemoveMessageHandler(MessageHandler phandler)
 	{
-		MessageHandler v = this.PronounceSvcReceiveEvent;
-		MessageHandler a, b;
+		MessageHandler eventHandler = this.PronounceSvcReceiveEvent;
+		MessageHandler eventHandlerUpdate, removeEventHandler;
 		do
 		{
-			a = v;
-			b = a - phandler;
-			v = System.Threading.Interlocked.CompareExchange(ref PronounceSvcReceiveEvent, b, a);
-		} while (v != a);
+			eventHandlerUpdate = eventHandler;
+			removeEventHandler = eventHandlerUpdate - phandler;
+			eventHandler = System.Threading.Interlocked.CompareExchange(ref PronounceSvcReceiveEvent, removeEventHandler, eventHandlerUpdate);
+		} while (eventHandler != eventHandlerUpdate);
 	}
 
 	public FileEntry()
@@ -60,25 +60,25 @@ internal sealed class FileEntry : IPronounceCallback
 		ClientOpen("pronouncecmd", TransportKind.net_pipe);
 	}
 
-	public FileEntry(string pno_name)
+	public FileEntry(string hostName)
 	{
-		if (pno_name != String.Empty) ClientOpen(pno_name, TransportKind.net_tcp);
+		if (hostName != String.Empty) ClientOpen(hostName, TransportKind.net_tcp);
 	}
 
-	public FileEntry(string pno_name, TransportKind pno_type)
+	public FileEntry(string hostName, TransportKind transport)
 	{
-		if (pno_name == String.Empty) return;
-		ClientOpen(pno_name, pno_type);
+		if (hostName == String.Empty) return;
+		ClientOpen(hostName, transport);
 	}
 
-	#region Decontructor
+	#region Destructor
 	~FileEntry()
 	{ Shutdown(); }
 	#endregion
 
 	public void Shutdown()
 	{
-		if (noptimer != null) noptimer.Dispose();
+		if (nopTimer != null) nopTimer.Dispose();
 
 		if (SvcProxy != null && ((IContextChannel)SvcProxy).State == CommunicationState.Opened)
 		{
@@ -93,10 +93,10 @@ internal sealed class FileEntry : IPronounceCallback
 		if (SvcFactory != null) SvcFactory.Abort();
 	}
 
-	private void ClientOpen(string pno_name, TransportKind pno_type)	
+	private void ClientOpen(string hostName, TransportKind transport)	
 	{
-		SvcName = pno_name;
-		SvcType = pno_type;
+		SvcName = hostName;
+		SvcType = transport;
 
 		// Create the background worker thread
 		BackgroundWorker bgWorker = new BackgroundWorker();
@@ -118,44 +118,44 @@ internal sealed class FileEntry : IPronounceCallback
 		}
 	}
 
-	private void OpenChannel(string pno_name, TransportKind pno_type)
+	private void OpenChannel(string hostName, TransportKind transport)
 	{
 		Stopwatch watch = new Stopwatch();
 		watch.Start();
 
-		activeHost = pno_name;
+		activeHost = hostName;
 
 		Binding RemoteBinding;
 		EndpointAddress RemoteAddress;
 
-		switch (pno_type)
+		switch (transport)
 		{
 			case TransportKind.net_tcp:
 				RemoteBinding = new NetTcpBinding(SecurityMode.None);
-				RemoteAddress = new EndpointAddress(new Uri("net.tcp://" + pno_name + "/pronouncesvc/"), EndpointIdentity.CreateSpnIdentity("host/" + Environment.MachineName));
+				RemoteAddress = new EndpointAddress(new Uri("net.tcp://" + hostName + "/pronouncesvc/"), EndpointIdentity.CreateSpnIdentity("host/" + Environment.MachineName));
 				break;
 			case TransportKind.net_pipe:
 				RemoteBinding = new NetNamedPipeBinding(NetNamedPipeSecurityMode.None);
-				RemoteAddress = new EndpointAddress(new Uri("net.pipe://" + pno_name + "/pronouncesvc/"), EndpointIdentity.CreateSpnIdentity("host/" + Environment.MachineName));
+				RemoteAddress = new EndpointAddress(new Uri("net.pipe://" + hostName + "/pronouncesvc/"), EndpointIdentity.CreateSpnIdentity("host/" + Environment.MachineName));
 				break;
 			default:
-				Console.WriteLine("Unknown svc_type" + pno_type.ToString());
+				Console.WriteLine("Unknown svc_type" + transport);
 				return;
 		}
 
-		Console.WriteLine("Address created: " + watch.ElapsedMilliseconds.ToString());
+		Console.WriteLine("Address created: " + watch.ElapsedMilliseconds);
 
 		SvcFactory = new DuplexChannelFactory<IPronounceSvc>(this, RemoteBinding, RemoteAddress);
 		SvcProxy = SvcFactory.CreateChannel();
 		((IContextChannel)SvcProxy).OperationTimeout = new TimeSpan(0, 0, 3);
 
-		Console.WriteLine("Channel created: " + watch.ElapsedMilliseconds.ToString());
+		Console.WriteLine("Channel created: " + watch.ElapsedMilliseconds);
 
 		BackgroundWorker bgw = new BackgroundWorker();
 		bgw.DoWork += new DoWorkEventHandler(bgw_DoWork);
 		bgw.RunWorkerAsync();
 
-		Console.WriteLine("Thread ran: " + watch.ElapsedMilliseconds.ToString());
+		Console.WriteLine("Thread ran: " + watch.ElapsedMilliseconds);
 		watch.Stop();
 
 	}
@@ -166,8 +166,8 @@ internal sealed class FileEntry : IPronounceCallback
 		{
 			SvcProxy.SubscribeToEvents();
 
-			noptimer = new Timer(new TimerCallback(noptimer_callback));
-			noptimer.Change(60000, 60000);
+			nopTimer = new Timer(new TimerCallback(nopTimer_Callback));
+			nopTimer.Change(60000, 60000);
 
 			Console.WriteLine("Channel opened: " + ((IContextChannel)SvcProxy).RemoteAddress);
 
@@ -179,7 +179,7 @@ internal sealed class FileEntry : IPronounceCallback
 		}
 	}
 
-	private void noptimer_callback(Object stateInfo)
+	private void nopTimer_Callback(Object stateInfo)
 	{
 		SendRequestAsync(CommandHelper.FormatCommand(cmd.nop, String.Empty));
 	}
@@ -187,25 +187,25 @@ internal sealed class FileEntry : IPronounceCallback
 	public void OnEvent(string args)
 	{
 		Console.WriteLine("Event received: " + args);
-		cmd lcd = CommandHelper.ParseCommand(args);
-		string lpm = CommandHelper.ParseArguments(args);
+		cmd command = CommandHelper.ParseCommand(args);
+		string argument = CommandHelper.ParseArguments(args);
 
-		switch (lcd)
+		switch (command)
 		{
 			case cmd.user:
-				userMessage = lpm;
+				userMessage = argument;
 				break;
 			case cmd.host:
-				hostMessage = lpm;
+				hostMessage = argument;
 				break;
 		}
 
 		BackgroundWorker bgw = new BackgroundWorker();
-		bgw.DoWork += new DoWorkEventHandler(bgw2_DoWork);
+		bgw.DoWork += new DoWorkEventHandler(bgwEvent_DoWork);
 		bgw.RunWorkerAsync(args);
 	}
 
-	private void bgw2_DoWork(object sender, DoWorkEventArgs e)
+	private void bgwEvent_DoWork(object sender, DoWorkEventArgs e)
 	{
 		PronounceSvcReceiveEvent?.Invoke(this, e.Argument.ToString());  
 	}

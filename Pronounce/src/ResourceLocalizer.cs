@@ -18,7 +18,7 @@ sealed partial class ResourceLocalizer {
             // The culture is the second dot-separated part of the path, e.g. "Strings.fr-FR.resx"
             // gives "fr-FR". A name without a dot throws here after resourceSet is assigned, so
             // lookups still work but cultureName stays null.
-            var path = fileName; string culture = path.Split('.')[1];
+            string culture = fileName.Split('.')[1];
             cultureName = IsKnownCulture(culture) ? culture : System.Globalization.CultureInfo.CurrentUICulture.Name;
         }
         catch {

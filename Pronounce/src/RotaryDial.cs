@@ -13,9 +13,9 @@ public sealed class RotaryDial : UserControl
 
     private ColorGrid dialer;
 
-    private int iGroundValue;
+    private int iValue;
     private bool bIsDragging;
-    private ValueChangedHandler delGroundClick;
+    private ValueChangedHandler delValueChanged;
     private System.ComponentModel.IContainer components;
     private Point lastClick = new Point();
     private int iSlices = 10;
@@ -23,7 +23,7 @@ public sealed class RotaryDial : UserControl
     public RotaryDial()
     {
         InitializeComponent();
-        this.MouseWheel += new MouseEventHandler(OnGroundControlMouseWheelScroll);
+        this.MouseWheel += new MouseEventHandler(OnMouseWheelScroll);
         this.MouseMove += new MouseEventHandler(OnMouseMove);
         this.MouseDown += new MouseEventHandler(OnMouseDown);
         this.MouseUp += new MouseEventHandler(OnMouseUp);
@@ -31,37 +31,37 @@ public sealed class RotaryDial : UserControl
         this.EnabledChanged += new EventHandler(OnEnabledChanged);
         // Starts with 10 steps, matching iSlices.
         dialer = new ColorGrid(Width, Height, 5, 10);
-        dialer.Slices = 10;
+        dialer.Slices = iSlices;
         dialer.Background = Color.White;
         dialer.MarkerColour = Color.FromArgb(35,39,43);
-        dialer.HangerColour = Color.GhostWhite;
+        dialer.DefaultSliceColour = Color.GhostWhite;
     }
 
     public void AddValueChangedHandler(ValueChangedHandler handler)
     {
         // threadsafe additions, just in case (http://msdn.microsoft.com/en-us/magazine/cc163715.aspx#S3)
-        ValueChangedHandler eventHandler = delGroundClick;
+        ValueChangedHandler eventHandler = delValueChanged;
         ValueChangedHandler eventHandlerUpdate;
         do
         {
             eventHandlerUpdate = eventHandler;
             ValueChangedHandler comboEventHandler =
                 (ValueChangedHandler)Delegate.Combine(eventHandlerUpdate, handler);
-            eventHandler = System.Threading.Interlocked.CompareExchange<ValueChangedHandler>(ref delGroundClick, comboEventHandler, eventHandlerUpdate);
+            eventHandler = System.Threading.Interlocked.CompareExchange<ValueChangedHandler>(ref delValueChanged, comboEventHandler, eventHandlerUpdate);
         } while (eventHandler != eventHandlerUpdate);
     }
 
     public void RemoveValueChangedHandler(ValueChangedHandler handler)
     {
         // threadsafe removal
-        ValueChangedHandler eventHandler = delGroundClick;
+        ValueChangedHandler eventHandler = delValueChanged;
         ValueChangedHandler eventHandlerUpdate;
         do
         {
             eventHandlerUpdate = eventHandler;
             ValueChangedHandler removeEventHandler =
                 (ValueChangedHandler)Delegate.Remove(eventHandlerUpdate, handler);
-            eventHandler = System.Threading.Interlocked.CompareExchange<ValueChangedHandler>(ref delGroundClick, removeEventHandler, eventHandlerUpdate);
+            eventHandler = System.Threading.Interlocked.CompareExchange<ValueChangedHandler>(ref delValueChanged, removeEventHandler, eventHandlerUpdate);
         } while (eventHandler != eventHandlerUpdate);
     }
 
@@ -74,18 +74,18 @@ public sealed class RotaryDial : UserControl
     {
         if (this.Enabled)
         {
-            dialer.HangerColour = Color.GhostWhite;
+            dialer.DefaultSliceColour = Color.GhostWhite;
             dialer.Slices = iSlices;
         }
         else
         {
-            dialer.HangerColour = Color.DimGray;
+            dialer.DefaultSliceColour = Color.DimGray;
             // With zero slices the dial draws no steps; iSlices keeps the count for re-enabling.
             dialer.Slices = 0;
         }
 
         // need to do this to force the dial to draw itself correctly
-        this.BackgroundImage = (Image)dialer.GetImage();
+        this.BackgroundImage = dialer.GetImage();
     }
 
 
@@ -103,7 +103,7 @@ public sealed class RotaryDial : UserControl
         {
             lastClick = e.Location;
             // The drag is measured from the press point and the value at that moment.
-            iGroundValue = dialer.Slice;
+            iValue = dialer.Slice;
         }
     }
 
@@ -127,8 +127,8 @@ public sealed class RotaryDial : UserControl
             }
             int steps = (int)Math.Floor(sensitivity * deltaY);
             // The modulo wraps past the last step back to 0.
-            dialer.Slice = iSlices > 0 ? ((iGroundValue + steps) % iSlices) : 0;
-            this.BackgroundImage = (Image)dialer.GetImage();
+            dialer.Slice = iSlices > 0 ? ((iValue + steps) % iSlices) : 0;
+            this.BackgroundImage = dialer.GetImage();
         }
         
     }
@@ -160,15 +160,15 @@ public sealed class RotaryDial : UserControl
                     ptDeg += 360;
                 }
                 // compute the denominator for the division
-                double denox = iSlices > 0 ? 360.0 / iSlices : 360;
+                double sliceDegrees = iSlices > 0 ? 360.0 / iSlices : 360;
                 // get the slice at which the point lands in
-                int slice = (int)Math.Floor(ptDeg / denox);
+                int slice = (int)Math.Floor(ptDeg / sliceDegrees);
                 // plot a new dial
                 dialer.Slice = slice;
-                iGroundValue = slice;
-                this.BackgroundImage = (Image)dialer.GetImage();
+                iValue = slice;
+                this.BackgroundImage = dialer.GetImage();
                 // do the callbacks
-                if (delGroundClick != null) delGroundClick(this, slice);
+                if (delValueChanged != null) delValueChanged(this, slice);
 
                 Console.WriteLine(@"Dist: " + ptDist + @", Rad: " + ptAngle + @", Degs: " + ptDeg + @", Slice: " + slice);
             }
@@ -177,8 +177,8 @@ public sealed class RotaryDial : UserControl
         if (e.Button == MouseButtons.Left && bIsDragging)
         {
             // The value is committed and reported only when a drag ends, not during movement.
-            iGroundValue = dialer.Slice;
-            if (delGroundClick != null) delGroundClick(this, iGroundValue);
+            iValue = dialer.Slice;
+            if (delValueChanged != null) delValueChanged(this, iValue);
         }
 
         bIsDragging = false;
@@ -187,7 +187,7 @@ public sealed class RotaryDial : UserControl
     /// <summary>
     /// Code handling for the MouseWheel event.
     /// </summary>
-    private void OnGroundControlMouseWheelScroll(object sender, MouseEventArgs e)
+    private void OnMouseWheelScroll(object sender, MouseEventArgs e)
     {
         // Scrolling up lowers the value and scrolling down raises it; no wrap or clamp is applied
         // here.
@@ -200,12 +200,12 @@ public sealed class RotaryDial : UserControl
             dialer.Slice++;
         }
 
-        iGroundValue = dialer.Slice;
+        iValue = dialer.Slice;
 
-        this.BackgroundImage = (Image)dialer.GetImage();
-        if (delGroundClick != null)
+        this.BackgroundImage = dialer.GetImage();
+        if (delValueChanged != null)
         {
-            delGroundClick(this, iGroundValue);
+            delValueChanged(this, iValue);
         }
     }
 
@@ -214,7 +214,7 @@ public sealed class RotaryDial : UserControl
     /// </summary>
     private void OnLoad(object sender, EventArgs e)
     {
-        this.BackgroundImage = (Image)dialer.GetImage();
+        this.BackgroundImage = dialer.GetImage();
     }
     #endregion
 
@@ -235,14 +235,14 @@ public sealed class RotaryDial : UserControl
 
     public int GetCurrentValue()
     {
-        return iGroundValue;
+        return iValue;
     }
 
     public void SetCurrentValue(int value)
     {
-        iGroundValue = value;
-        dialer.Slice = iGroundValue;
-        this.BackgroundImage = (Image)dialer.GetImage();
+        iValue = value;
+        dialer.Slice = iValue;
+        this.BackgroundImage = dialer.GetImage();
     }
     #endregion
 

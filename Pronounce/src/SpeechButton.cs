@@ -11,22 +11,22 @@ public sealed class SpeechButton : UserControl
 {
     public delegate void TagClickHandler(object sender, String tag);
 
-    private bool bIsLockOver;
-    private bool bIsExecutor;
-    private int iSelectedSpeed;
-    private int iTotalSpeeds;
-    private ColorGrid speedman;
+    private bool bIsLightTheme;
+    private bool bIsSelected;
+    private int iValue;
+    private int iSegmentCount;
+    private ColorGrid dialGrid;
     private TagClickHandler delPanelClick;
 
     private System.ComponentModel.IContainer components;
-    private Panel panSpeedIcon;
+    private Panel panDial;
     private Label labComment;
     private Label labNumber;
-    private Label labSlow;
+    private Label labSubtitle;
     private Label labLock;
     private Label labPlay;
-    private String strLastSelection = String.Empty;
-    private String strCurentSelection = String.Empty;
+    private String strSecondaryText = String.Empty;
+    private String strCurrentCode = String.Empty;
     private String strDefaultComment = String.Empty;
 
     public SpeechButton()
@@ -34,7 +34,7 @@ public sealed class SpeechButton : UserControl
         InitializeComponent();
         // The dial image is sized to the panel at construction, so it does not follow later panel
         // resizes.
-        speedman = new ColorGrid(panSpeedIcon.Width, panSpeedIcon.Height, 0, 7);
+        dialGrid = new ColorGrid(panDial.Width, panDial.Height, 0, 7);
         // Add events to each label and make it reference the panel event
         foreach (Control control in this.Controls)
         {
@@ -43,7 +43,7 @@ public sealed class SpeechButton : UserControl
             control.MouseUp += new System.Windows.Forms.MouseEventHandler(this.OnMouseUp);
             control.Click += new System.EventHandler(this.PanelClicked);
         }
-        foreach (Control control in this.panSpeedIcon.Controls)
+        foreach (Control control in this.panDial.Controls)
         {
             control.MouseDown += new System.Windows.Forms.MouseEventHandler(this.OnMouseDown);
             control.MouseMove += new System.Windows.Forms.MouseEventHandler(this.OnMouseMove);
@@ -111,7 +111,7 @@ public sealed class SpeechButton : UserControl
     {
         // The panel shows a rendered bitmap, so every dial change must reassign BackgroundImage to
         // be seen.
-        panSpeedIcon.BackgroundImage = (Image)speedman.GetImage();
+        panDial.BackgroundImage = dialGrid.GetImage();
     }
 
     /// <summary>
@@ -141,18 +141,18 @@ public sealed class SpeechButton : UserControl
     {
         // Fields are cleared before SetSegmentColors(null), which only clears the colours and does
         // not redraw.
-        iSelectedSpeed = 0;
-        iTotalSpeeds = 0;
-        speedman.Slices = iTotalSpeeds;
-        speedman.Slice = iSelectedSpeed;
-        strLastSelection = String.Empty;
-        strCurentSelection = String.Empty;
+        iValue = 0;
+        iSegmentCount = 0;
+        dialGrid.Slices = iSegmentCount;
+        dialGrid.Slice = iValue;
+        strSecondaryText = String.Empty;
+        strCurrentCode = String.Empty;
         SetSegmentColors(null);
         labNumber.Text = StringTable.lc(471805446);
-        labSlow.Text = StringTable.lc(471805446);
+        labSubtitle.Text = StringTable.lc(471805446);
         labComment.Text = strDefaultComment;
         // Redraw last so the image reflects the cleared colours.
-        panSpeedIcon.BackgroundImage = (Image)speedman.GetImage();
+        panDial.BackgroundImage = dialGrid.GetImage();
     }
 
     /// <summary>
@@ -160,12 +160,12 @@ public sealed class SpeechButton : UserControl
     /// </summary>
     public String GetCurrentCode()
     {
-        return strCurentSelection;
+        return strCurrentCode;
     }
 
     public void SetCurrentCode(String code)
     {
-        strCurentSelection = code;
+        strCurrentCode = code;
     }
 
     /// <summary>
@@ -188,7 +188,7 @@ public sealed class SpeechButton : UserControl
 
     public void SetSubtitle(String subtitle)
     {
-        labSlow.Text = subtitle;
+        labSubtitle.Text = subtitle;
     }
 
     /// <summary>
@@ -196,26 +196,26 @@ public sealed class SpeechButton : UserControl
     /// </summary>
     public int GetValue()
     {
-        return iSelectedSpeed;
+        return iValue;
     }
 
     public void SetValue(int value)
     {
         // The value is passed to the grid unchecked; no range check against the segment count is
         // made here.
-        speedman.Slice = value;
-        panSpeedIcon.BackgroundImage = (Image)speedman.GetImage();
-        iSelectedSpeed = value;
+        dialGrid.Slice = value;
+        panDial.BackgroundImage = dialGrid.GetImage();
+        iValue = value;
     }
 
     public String GetSecondaryText()
     {
-        return strLastSelection;
+        return strSecondaryText;
     }
 
     public void SetSecondaryText(String text)
     {
-        strLastSelection = text;
+        strSecondaryText = text;
     }
 
     /// <summary>
@@ -223,7 +223,7 @@ public sealed class SpeechButton : UserControl
     /// </summary>
     public int GetSegmentCount()
     {
-        return iTotalSpeeds;
+        return iSegmentCount;
     }
 
     /// <summary>
@@ -231,9 +231,9 @@ public sealed class SpeechButton : UserControl
     /// </summary>
     public void SetSegmentCount(int count)
     {
-        iTotalSpeeds = count;
-        speedman.Slices = iTotalSpeeds;
-        panSpeedIcon.BackgroundImage = (Image)speedman.GetImage();
+        iSegmentCount = count;
+        dialGrid.Slices = iSegmentCount;
+        panDial.BackgroundImage = dialGrid.GetImage();
     }
 
     /// <summary>
@@ -245,19 +245,19 @@ public sealed class SpeechButton : UserControl
         // segments.
         if (colours != null)
         {
-            speedman.SliceColours = colours;
-            iTotalSpeeds = colours.Length;
-            panSpeedIcon.BackgroundImage = (Image)speedman.GetImage();
+            dialGrid.SliceColours = colours;
+            iSegmentCount = colours.Length;
+            panDial.BackgroundImage = dialGrid.GetImage();
             return;
         }
         // The null branch does not redraw; callers such as ResetState redraw afterwards.
-        speedman.SliceColours = null;
+        dialGrid.SliceColours = null;
     }
 
     public void SetBaseColor(Color colour)
     {
-        speedman.Background = colour;
-        panSpeedIcon.BackgroundImage = (Image)speedman.GetImage();
+        dialGrid.Background = colour;
+        panDial.BackgroundImage = dialGrid.GetImage();
     }
 
     /// <summary>
@@ -265,7 +265,7 @@ public sealed class SpeechButton : UserControl
     /// </summary>
     public void SetHighlightColor(Color colour)
     {
-        speedman.MarkerColour = colour;
+        dialGrid.MarkerColour = colour;
     }
 
     /// <summary>
@@ -273,7 +273,7 @@ public sealed class SpeechButton : UserControl
     /// </summary>
     public bool IsLightTheme()
     {
-        return bIsLockOver;
+        return bIsLightTheme;
     }
 
     /// <summary>
@@ -282,18 +282,18 @@ public sealed class SpeechButton : UserControl
     /// </summary>
     public void SetLightTheme(bool light)
     {
-        bIsLockOver = light;
-        if (bIsLockOver)
+        bIsLightTheme = light;
+        if (bIsLightTheme)
         {
             this.BackColor = Color.WhiteSmoke;
-            speedman.MarkerColour = Color.WhiteSmoke;
+            dialGrid.MarkerColour = Color.WhiteSmoke;
         }
         else
         {
             this.BackColor = Color.White;
-            speedman.MarkerColour = Color.White;
+            dialGrid.MarkerColour = Color.White;
         }
-        panSpeedIcon.BackgroundImage = (Image)speedman.GetImage();
+        panDial.BackgroundImage = dialGrid.GetImage();
     }
 
     /// <summary>
@@ -331,12 +331,12 @@ public sealed class SpeechButton : UserControl
 
     public bool IsSelected()
     {
-        return bIsExecutor;
+        return bIsSelected;
     }
 
     public void SetSelected(bool selected)
     {
-        bIsExecutor = selected;
+        bIsSelected = selected;
     }
 
     /// <summary>
@@ -365,23 +365,23 @@ public sealed class SpeechButton : UserControl
     private void InitializeComponent()
     {
         System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(SpeechButton));
-        this.panSpeedIcon = new System.Windows.Forms.Panel();
+        this.panDial = new System.Windows.Forms.Panel();
         this.labNumber = new System.Windows.Forms.Label();
-        this.labSlow = new System.Windows.Forms.Label();
+        this.labSubtitle = new System.Windows.Forms.Label();
         this.labComment = new System.Windows.Forms.Label();
         this.labLock = new System.Windows.Forms.Label();
         this.labPlay = new System.Windows.Forms.Label();
-        this.panSpeedIcon.SuspendLayout();
+        this.panDial.SuspendLayout();
         this.SuspendLayout();
         // 
-        // panSpeedIcon
+        // panDial
         // 
-        this.panSpeedIcon.Controls.Add(this.labNumber);
-        this.panSpeedIcon.Controls.Add(this.labSlow);
-        this.panSpeedIcon.Location = new System.Drawing.Point(17, 0);
-        this.panSpeedIcon.Name = StringTable.lc(471805437);
-        this.panSpeedIcon.Size = new System.Drawing.Size(60, 60);
-        this.panSpeedIcon.TabIndex = 0;
+        this.panDial.Controls.Add(this.labNumber);
+        this.panDial.Controls.Add(this.labSubtitle);
+        this.panDial.Location = new System.Drawing.Point(17, 0);
+        this.panDial.Name = StringTable.lc(471805437);
+        this.panDial.Size = new System.Drawing.Size(60, 60);
+        this.panDial.TabIndex = 0;
         // 
         // labNumber
         // 
@@ -395,17 +395,17 @@ public sealed class SpeechButton : UserControl
         this.labNumber.Text = StringTable.lc(471805446);
         this.labNumber.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
         // 
-        // labSlow
+        // labSubtitle
         // 
-        this.labSlow.BackColor = System.Drawing.Color.Transparent;
-        this.labSlow.Font = new System.Drawing.Font(StringTable.lc(471807481), 7F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-        this.labSlow.ForeColor = System.Drawing.Color.RoyalBlue;
-        this.labSlow.Location = new System.Drawing.Point(15, 33);
-        this.labSlow.Name = StringTable.lc(471805346);
-        this.labSlow.Size = new System.Drawing.Size(30, 12);
-        this.labSlow.TabIndex = 1;
-        this.labSlow.Text = StringTable.lc(471805446);
-        this.labSlow.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+        this.labSubtitle.BackColor = System.Drawing.Color.Transparent;
+        this.labSubtitle.Font = new System.Drawing.Font(StringTable.lc(471807481), 7F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+        this.labSubtitle.ForeColor = System.Drawing.Color.RoyalBlue;
+        this.labSubtitle.Location = new System.Drawing.Point(15, 33);
+        this.labSubtitle.Name = StringTable.lc(471805346);
+        this.labSubtitle.Size = new System.Drawing.Size(30, 12);
+        this.labSubtitle.TabIndex = 1;
+        this.labSubtitle.Text = StringTable.lc(471805446);
+        this.labSubtitle.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
         // 
         // labComment
         // 
@@ -446,11 +446,11 @@ public sealed class SpeechButton : UserControl
         this.Controls.Add(this.labPlay);
         this.Controls.Add(this.labLock);
         this.Controls.Add(this.labComment);
-        this.Controls.Add(this.panSpeedIcon);
+        this.Controls.Add(this.panDial);
         this.Name = StringTable.lc(471804987);
         this.Size = new System.Drawing.Size(94, 92);
         this.Load += new System.EventHandler(this.UserControl_Load);
-        this.panSpeedIcon.ResumeLayout(false);
+        this.panDial.ResumeLayout(false);
         this.ResumeLayout(false);
     }
 }

@@ -21,12 +21,12 @@ partial class WorkstationPicker {
 	private void InitializeComponent() {
 		components = new System.ComponentModel.Container();
 		var resources = new System.ComponentModel.ComponentResourceManager( typeof( WorkstationPicker ) );
-		label5 = new System.Windows.Forms.Label();
+		lblTitle = new System.Windows.Forms.Label();
 		ddlHost = new System.Windows.Forms.ComboBox();
 		btnCancel = new System.Windows.Forms.Button();
 		txtUrl = new System.Windows.Forms.TextBox();
 		lblUrl = new System.Windows.Forms.Label();
-		label4 = new System.Windows.Forms.Label();
+		lblServerName = new System.Windows.Forms.Label();
 		rdoTcp = new System.Windows.Forms.RadioButton();
 		rdoPipe = new System.Windows.Forms.RadioButton();
 		btnOk = new System.Windows.Forms.Button();
@@ -35,18 +35,18 @@ partial class WorkstationPicker {
 		toolTip = new System.Windows.Forms.ToolTip( components );
 		SuspendLayout();
 		//
-		// label5
+		// lblTitle
 		//
-		label5.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
-		label5.BackColor = System.Drawing.Color.Gray;
-		label5.Font = new System.Drawing.Font( "Segoe UI", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ( ( byte )( 0 ) ) );
-		label5.ForeColor = System.Drawing.Color.White;
-		label5.Location = new System.Drawing.Point( 0, 6 );
-		label5.Name = "label5";
-		label5.Size = new System.Drawing.Size( 307, 23 );
-		label5.TabIndex = 26;
-		label5.Text = "Enter Workstation Name";
-		label5.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+		lblTitle.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
+		lblTitle.BackColor = System.Drawing.Color.Gray;
+		lblTitle.Font = new System.Drawing.Font( "Segoe UI", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ( ( byte )( 0 ) ) );
+		lblTitle.ForeColor = System.Drawing.Color.White;
+		lblTitle.Location = new System.Drawing.Point( 0, 6 );
+		lblTitle.Name = "lblTitle";
+		lblTitle.Size = new System.Drawing.Size( 307, 23 );
+		lblTitle.TabIndex = 26;
+		lblTitle.Text = "Enter Workstation Name";
+		lblTitle.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
 		//
 		// ddlHost
 		//
@@ -83,14 +83,14 @@ partial class WorkstationPicker {
 		lblUrl.TabIndex = 22;
 		lblUrl.Text = "Remoting Address";
 		//
-		// label4
+		// lblServerName
 		//
-		label4.AutoSize = true;
-		label4.Location = new System.Drawing.Point( 16, 54 );
-		label4.Name = "label4";
-		label4.Size = new System.Drawing.Size( 69, 13 );
-		label4.TabIndex = 18;
-		label4.Text = "Server Name";
+		lblServerName.AutoSize = true;
+		lblServerName.Location = new System.Drawing.Point( 16, 54 );
+		lblServerName.Name = "lblServerName";
+		lblServerName.Size = new System.Drawing.Size( 69, 13 );
+		lblServerName.TabIndex = 18;
+		lblServerName.Text = "Server Name";
 		//
 		// rdoTcp
 		//
@@ -157,35 +157,35 @@ partial class WorkstationPicker {
 		ClientSize = new System.Drawing.Size( 306, 219 );
 		Controls.Add( btnListHosts );
 		Controls.Add( btnListDom );
-		Controls.Add( label5 );
+		Controls.Add( lblTitle );
 		Controls.Add( ddlHost );
 		Controls.Add( btnCancel );
 		Controls.Add( txtUrl );
 		Controls.Add( lblUrl );
-		Controls.Add( label4 );
+		Controls.Add( lblServerName );
 		Controls.Add( rdoTcp );
 		Controls.Add( rdoPipe );
 		Controls.Add( btnOk );
 		MaximizeBox = false;
 		MaximumSize = new System.Drawing.Size( 322, 258 );
 		MinimizeBox = false;
-		Name = "ConnectDialog";
+		Name = "WorkstationPicker";
 		ShowIcon = false;
 		ShowInTaskbar = false;
 		StartPosition = System.Windows.Forms.FormStartPosition.Manual;
-		Load += new System.EventHandler( ConnectDialog_Load );
+		Load += new System.EventHandler( WorkstationPicker_Load );
 		ResumeLayout( false );
 		PerformLayout();
 	}
 
 	#endregion
 
-	private System.Windows.Forms.Label label5;
+	private System.Windows.Forms.Label lblTitle;
 	private System.Windows.Forms.ComboBox ddlHost;
 	private System.Windows.Forms.Button btnCancel;
 	private System.Windows.Forms.TextBox txtUrl;
 	private System.Windows.Forms.Label lblUrl;
-	private System.Windows.Forms.Label label4;
+	private System.Windows.Forms.Label lblServerName;
 	private System.Windows.Forms.RadioButton rdoTcp;
 	private System.Windows.Forms.RadioButton rdoPipe;
 	private System.Windows.Forms.Button btnOk;

@@ -13,16 +13,16 @@ public sealed partial class WorkstationPicker : Form {
 			InitializeComponent();
 		}
 
-		void ConnectDialog_Load( object sender, EventArgs e ) {
+		void WorkstationPicker_Load( object sender, EventArgs e ) {
 			ApplyResourceText();
 		}
 
 		public string GetTitle() {
-			return label5.Text;
+			return lblTitle.Text;
 		}
 
 		public void SetTitle( string value ) {
-			label5.Text = value;
+			lblTitle.Text = value;
 		}
 
 		public string GetSelectedHost() {
@@ -83,7 +83,7 @@ public sealed partial class WorkstationPicker : Form {
 		void ApplyResourceText() {
 			Launcher.resources.LocalizeControl( btnOk, LocalizationKeys.btnOk );
 			Launcher.resources.LocalizeControl( btnCancel, LocalizationKeys.btnCancel );
-			Launcher.resources.LocalizeControl( label4, LocalizationKeys.lblHostAddress );
+			Launcher.resources.LocalizeControl( lblServerName, LocalizationKeys.lblHostAddress );
 			Launcher.resources.LocalizeControl( lblUrl, LocalizationKeys.lblWorkstationLabel );
 
 			toolTip.SetToolTip( btnListDom, Launcher.resources.GetString( LocalizationKeys.tipListDomainComputers ) );

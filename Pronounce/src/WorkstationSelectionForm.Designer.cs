@@ -23,11 +23,11 @@ partial class WorkstationSelectionForm {
 	private void InitializeComponent() {
 		components = new System.ComponentModel.Container();
 		var resources = new System.ComponentModel.ComponentResourceManager( typeof( WorkstationSelectionForm ) );
-		lList = new System.Windows.Forms.ListBox();
+		lstWorkstations = new System.Windows.Forms.ListBox();
 		btnCancel = new System.Windows.Forms.Button();
 		btnOk = new System.Windows.Forms.Button();
-		label5 = new System.Windows.Forms.Label();
-		textBox1 = new System.Windows.Forms.TextBox();
+		lblTitle = new System.Windows.Forms.Label();
+		txtWorkstationNames = new System.Windows.Forms.TextBox();
 		btnListDom = new System.Windows.Forms.Button();
 		btnListHosts = new System.Windows.Forms.Button();
 		lblHostAddresses = new System.Windows.Forms.Label();
@@ -35,17 +35,17 @@ partial class WorkstationSelectionForm {
 		toolTip = new System.Windows.Forms.ToolTip( components );
 		SuspendLayout();
 		//
-		// lList
+		// lstWorkstations
 		//
-		lList.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
-		lList.FormattingEnabled = true;
-		lList.Location = new System.Drawing.Point( 12, 44 );
-		lList.MultiColumn = true;
-		lList.Name = "lList";
-		lList.SelectionMode = System.Windows.Forms.SelectionMode.MultiExtended;
-		lList.Size = new System.Drawing.Size( 425, 160 );
-		lList.Sorted = true;
-		lList.TabIndex = 0;
+		lstWorkstations.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
+		lstWorkstations.FormattingEnabled = true;
+		lstWorkstations.Location = new System.Drawing.Point( 12, 44 );
+		lstWorkstations.MultiColumn = true;
+		lstWorkstations.Name = "lstWorkstations";
+		lstWorkstations.SelectionMode = System.Windows.Forms.SelectionMode.MultiExtended;
+		lstWorkstations.Size = new System.Drawing.Size( 425, 160 );
+		lstWorkstations.Sorted = true;
+		lstWorkstations.TabIndex = 0;
 		//
 		// btnCancel
 		//
@@ -70,26 +70,26 @@ partial class WorkstationSelectionForm {
 		btnOk.UseVisualStyleBackColor = true;
 		btnOk.Click += new System.EventHandler( btnOk_Click );
 		//
-		// label5
+		// lblTitle
 		//
-		label5.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
-		label5.BackColor = System.Drawing.Color.Gray;
-		label5.Font = new System.Drawing.Font( "Segoe UI", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ( ( byte )( 0 ) ) );
-		label5.ForeColor = System.Drawing.Color.White;
-		label5.Location = new System.Drawing.Point( 0, 9 );
-		label5.Name = "label5";
-		label5.Size = new System.Drawing.Size( 451, 23 );
-		label5.TabIndex = 27;
-		label5.Text = "Add Workstations";
-		label5.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+		lblTitle.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
+		lblTitle.BackColor = System.Drawing.Color.Gray;
+		lblTitle.Font = new System.Drawing.Font( "Segoe UI", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ( ( byte )( 0 ) ) );
+		lblTitle.ForeColor = System.Drawing.Color.White;
+		lblTitle.Location = new System.Drawing.Point( 0, 9 );
+		lblTitle.Name = "lblTitle";
+		lblTitle.Size = new System.Drawing.Size( 451, 23 );
+		lblTitle.TabIndex = 27;
+		lblTitle.Text = "Add Workstations";
+		lblTitle.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
 		//
-		// textBox1
+		// txtWorkstationNames
 		//
-		textBox1.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
-		textBox1.Location = new System.Drawing.Point( 111, 210 );
-		textBox1.Name = "textBox1";
-		textBox1.Size = new System.Drawing.Size( 326, 20 );
-		textBox1.TabIndex = 28;
+		txtWorkstationNames.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
+		txtWorkstationNames.Location = new System.Drawing.Point( 111, 210 );
+		txtWorkstationNames.Name = "txtWorkstationNames";
+		txtWorkstationNames.Size = new System.Drawing.Size( 326, 20 );
+		txtWorkstationNames.TabIndex = 28;
 		//
 		// btnListDom
 		//
@@ -135,30 +135,30 @@ partial class WorkstationSelectionForm {
 		Controls.Add( lblHostAddresses );
 		Controls.Add( btnListHosts );
 		Controls.Add( btnListDom );
-		Controls.Add( textBox1 );
-		Controls.Add( label5 );
+		Controls.Add( txtWorkstationNames );
+		Controls.Add( lblTitle );
 		Controls.Add( btnCancel );
 		Controls.Add( btnOk );
-		Controls.Add( lList );
+		Controls.Add( lstWorkstations );
 		Icon = ( ( System.Drawing.Icon )( resources.GetObject( "$this.Icon" ) ) );
 		MaximizeBox = false;
 		MinimizeBox = false;
 		MinimumSize = new System.Drawing.Size( 400, 300 );
-		Name = "AddWorkstationForm";
+		Name = "WorkstationSelectionForm";
 		ShowInTaskbar = false;
 		StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-		Load += new System.EventHandler( AddWorkstationForm_Load );
+		Load += new System.EventHandler( WorkstationSelectionForm_Load );
 		ResumeLayout( false );
 		PerformLayout();
 	}
 
 	#endregion
 
-	private System.Windows.Forms.ListBox lList;
+	private System.Windows.Forms.ListBox lstWorkstations;
 	private System.Windows.Forms.Button btnCancel;
 	private System.Windows.Forms.Button btnOk;
-	private System.Windows.Forms.Label label5;
-	private System.Windows.Forms.TextBox textBox1;
+	private System.Windows.Forms.Label lblTitle;
+	private System.Windows.Forms.TextBox txtWorkstationNames;
 	private System.Windows.Forms.Button btnListHosts;
 	private System.Windows.Forms.Timer tmrListSearch;
 	private System.Windows.Forms.Button btnListDom;

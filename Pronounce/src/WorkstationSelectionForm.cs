@@ -13,40 +13,40 @@ public sealed partial class WorkstationSelectionForm : Form {
 		public WorkstationSelectionForm() {
 			InitializeComponent();
 
-			Shown += AddWorkstationForm_Shown;
+			Shown += WorkstationSelectionForm_Shown;
 
-			lList.SelectedIndexChanged += LList_SelectedIndexChanged;
+			lstWorkstations.SelectedIndexChanged += lstWorkstations_SelectedIndexChanged;
 		}
 
 
-		void LList_SelectedIndexChanged( object sender, EventArgs e ) {
+		void lstWorkstations_SelectedIndexChanged( object sender, EventArgs e ) {
 			// Selecting in the list replaces any typed names; the comma join matches a separator
 			// btnOk_Click splits on.
-			textBox1.Text = string.Join( ",", lList.SelectedItems.Cast<string>() );
+			txtWorkstationNames.Text = string.Join( ",", lstWorkstations.SelectedItems.Cast<string>() );
 		}
 
 
-		void AddWorkstationForm_Shown( object sender, EventArgs e ) {
+		void WorkstationSelectionForm_Shown( object sender, EventArgs e ) {
 			// Lists computers as soon as the dialog appears; the handler ignores its arguments, so
 			// nulls are passed.
 			btnListDom_Click( null, null );
 		}
 
-		void AddWorkstationForm_Load( object sender, EventArgs e ) {
+		void WorkstationSelectionForm_Load( object sender, EventArgs e ) {
 			ApplyResourceText();
 		}
 
 		void btnOk_Click( object sender, EventArgs e ) {
 			// pull from non-list box to allow workstation names to be typed in directly, in case autodiscovery doesn't pick them up
-			WorkstationNames = textBox1.Text.Split( new[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries );
+			WorkstationNames = txtWorkstationNames.Text.Split( new[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries );
 		}
 
 
 		void btnListHosts_Click( object sender, EventArgs e ) {
-			textBox1.Text = Launcher.resources.GetString( LocalizationKeys.staSearching );
+			txtWorkstationNames.Text = Launcher.resources.GetString( LocalizationKeys.staSearching );
 			btnListDom.Enabled = false;
 			btnListHosts.Enabled = false;
-			HostDiscovery.DiscoverIntoListBox( lList, 5 );
+			HostDiscovery.DiscoverIntoListBox( lstWorkstations, 5 );
 			if( !tmrListSearch.Enabled ) {
 				// The buttons stay disabled and the status text stays until the tick, 5000 ms
 				// later.
@@ -60,15 +60,15 @@ public sealed partial class WorkstationSelectionForm : Form {
 		void btnListDom_Click( object sender, EventArgs e ) {
 			btnListDom.Enabled = false;
 			btnListHosts.Enabled = false;
-			textBox1.Text = Launcher.resources.GetString( LocalizationKeys.staSearching );
+			txtWorkstationNames.Text = Launcher.resources.GetString( LocalizationKeys.staSearching );
 			if( HostDiscovery.IsDomainMember() ) {
-				HostDiscovery.FillListBoxFromDirectory( lList );
+				HostDiscovery.FillListBoxFromDirectory( lstWorkstations );
 			}
 			else {
-				HostDiscovery.FillListBox( lList );
+				HostDiscovery.FillListBox( lstWorkstations );
 			}
 
-			textBox1.Text = string.Empty;
+			txtWorkstationNames.Text = string.Empty;
 			btnListDom.Enabled = true;
 			btnListHosts.Enabled = true;
 		}
@@ -76,7 +76,7 @@ public sealed partial class WorkstationSelectionForm : Form {
 		void tmrListSearch_Tick( object sender, EventArgs e ) {
 			// Stopping first makes the timer fire once per search.
 			tmrListSearch.Stop();
-			textBox1.Text = string.Empty;
+			txtWorkstationNames.Text = string.Empty;
 			btnListDom.Enabled = true;
 			btnListHosts.Enabled = true;
 		}
@@ -86,7 +86,7 @@ public sealed partial class WorkstationSelectionForm : Form {
 			Launcher.resources.LocalizeControl( btnCancel, LocalizationKeys.btnCancel );
 
 			Launcher.resources.LocalizeControl( lblHostAddresses, LocalizationKeys.lblHostAddresses );
-			Launcher.resources.LocalizeControl( label5, LocalizationKeys.titleAddWorkstations );
+			Launcher.resources.LocalizeControl( lblTitle, LocalizationKeys.titleAddWorkstations );
 
 			toolTip.SetToolTip( btnListDom, Launcher.resources.GetString( LocalizationKeys.tipListDomainComputers ) );
 			toolTip.SetToolTip( btnListHosts, Launcher.resources.GetString( LocalizationKeys.tipListHosts ) );
