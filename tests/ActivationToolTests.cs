@@ -200,7 +200,7 @@ public class MessageFormsTests
         }
         using (var dialog = new Pridelio.ActivationTool.MessageDialog())
         {
-            AssertClickable(dialog, "OkButton", "NoButton", "CancelButton");
+            AssertClickable(dialog, "YesButton", "NoButton", "CancelButton");
         }
     }
 }

@@ -136,12 +136,12 @@ namespace Pridelio.ActivationTool {
                 this.Deliver(this.RunOnline(token));
             } else if (this.mode == LicenseProcessType.Binding) {
                 this.ShowError(Resources.BindingNoConnectionMessageText);
-                this.Deliver(RequestProcess.Result(this.mode, new ErrorCodeException(5, 500)));
+                this.Deliver(RequestProcess.Result(this.mode, new ErrorCodeException(ErrorCodes.ActivationToolCode, ErrorCodes.ActivationTool.CannotConnectToWS)));
             } else {
                 string message = this.mode == LicenseProcessType.Activation ? Resources.ActivationOfflineModeMessageText
                     : this.mode == LicenseProcessType.Cancellation ? Resources.CancellationOfflineModeMessageText
                     : Resources.ReactivationOfflineModeMessageText;
-                MessageDialog.ShowMessage(this, message, false, r => this.RunOffline(this.mode, token), r => this.Deliver(RequestProcess.Result(this.mode, new ErrorCodeException(5, 510))), null);
+                MessageDialog.ShowMessage(this, message, false, r => this.RunOffline(this.mode, token), r => this.Deliver(RequestProcess.Result(this.mode, new ErrorCodeException(ErrorCodes.ActivationToolCode, ErrorCodes.ActivationTool.OfflineModeFlowCancel))), null);
             }
         }
 
@@ -180,7 +180,7 @@ namespace Pridelio.ActivationTool {
                     case LicenseProcessType.Cancellation:
                         int installationId;
                         if (!int.TryParse(ofd.AskInstallationId(), out installationId)) {
-                            throw new ErrorCodeException(5, 513);
+                            throw new ErrorCodeException(ErrorCodes.ActivationToolCode, ErrorCodes.ActivationTool.CannotParseInstallationId);
                         }
                         ofd.InstallationIds = new[] { installationId };
                         new CancellationRequestProcess().Start(ofd);
@@ -201,7 +201,7 @@ namespace Pridelio.ActivationTool {
             if (this.serviceHelper.CheckConnection()) {
                 this.Deliver(this.processesHelper.HandleUnistallation(this.swids));
             } else {
-                MessageDialog.ShowMessage(this, Resources.UninstallationOfflineModeMessageText, false, r => this.RunOffline(LicenseProcessType.Uninstallation, null), r => this.Deliver(RequestProcess.Result(LicenseProcessType.Uninstallation, new ErrorCodeException(5, 510))), null);
+                MessageDialog.ShowMessage(this, Resources.UninstallationOfflineModeMessageText, false, r => this.RunOffline(LicenseProcessType.Uninstallation, null), r => this.Deliver(RequestProcess.Result(LicenseProcessType.Uninstallation, new ErrorCodeException(ErrorCodes.ActivationToolCode, ErrorCodes.ActivationTool.OfflineModeFlowCancel))), null);
             }
         }
 
@@ -270,7 +270,7 @@ namespace Pridelio.ActivationTool {
 
         private void closeButton_Click(object sender, EventArgs e) {
             this.HideWindow();
-            this.Deliver(RequestProcess.Result(this.mode, new ErrorCodeException(5, 510)));
+            this.Deliver(RequestProcess.Result(this.mode, new ErrorCodeException(ErrorCodes.ActivationToolCode, ErrorCodes.ActivationTool.OfflineModeFlowCancel)));
         }
 
         private void HideWindow() {

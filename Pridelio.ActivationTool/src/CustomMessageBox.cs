@@ -31,20 +31,20 @@ namespace Pridelio.ActivationTool {
             this.okBtn.FlatAppearance.MouseDownBackColor = Color.FromArgb(201, 202, 203);
             this.okBtn.FlatAppearance.MouseOverBackColor = Color.FromArgb(201, 202, 203);
 
-            this.headerPB.MouseDown += new MouseEventHandler(this.toggle_MouseDown);
-            this.headerPB.MouseMove += new MouseEventHandler(this.toggle_MouseMove);
-            this.headerPB.MouseUp += new MouseEventHandler(this.toggle_MouseUp);
+            this.headerPB.MouseDown += new MouseEventHandler(this.drag_MouseDown);
+            this.headerPB.MouseMove += new MouseEventHandler(this.drag_MouseMove);
+            this.headerPB.MouseUp += new MouseEventHandler(this.drag_MouseUp);
         }
 
         private void close_Click(object sender, EventArgs e) {
             this.Close();
         }
-        #region для перетаскивания формы
+        #region Dragging the form
         /// <summary>
         /// Only the left button starts a drag, and it records the cursor offset inside the control
         /// that was clicked.
         /// </summary>
-        private void toggle_MouseDown(object sender, MouseEventArgs e) {
+        private void drag_MouseDown(object sender, MouseEventArgs e) {
             if (e.Button == MouseButtons.Left) {
                 this.mouseDown = true;
                 this.lastLocation = new Point(e.X, e.Y);
@@ -55,13 +55,13 @@ namespace Pridelio.ActivationTool {
         /// Moves the form by how far the cursor has moved from the grab point and keeps its size. A
         /// grab at (10,5) moved to (30,8) shifts the form 20 right and 3 down.
         /// </summary>
-        private void toggle_MouseMove(object sender, MouseEventArgs e) {
+        private void drag_MouseMove(object sender, MouseEventArgs e) {
             if (this.mouseDown) {
                 this.SetBounds(this.Left + e.X - this.lastLocation.X, this.Top + e.Y - this.lastLocation.Y, this.Width, this.Height);
             }
         }
 
-        private void toggle_MouseUp(object sender, MouseEventArgs e) {
+        private void drag_MouseUp(object sender, MouseEventArgs e) {
             if (e.Button == MouseButtons.Left) {
                 this.mouseDown = false;
             }
@@ -92,9 +92,9 @@ namespace Pridelio.ActivationTool {
             this.titleLbl.BackColor = Color.FromArgb(224, 225, 221);
             this.titleLbl.ForeColor = Color.Red;
             this.titleLbl.Name = CallerValidator.al(394621873);
-            this.titleLbl.MouseDown += new MouseEventHandler(this.toggle_MouseDown);
-            this.titleLbl.MouseMove += new MouseEventHandler(this.toggle_MouseMove);
-            this.titleLbl.MouseUp += new MouseEventHandler(this.toggle_MouseUp);
+            this.titleLbl.MouseDown += new MouseEventHandler(this.drag_MouseDown);
+            this.titleLbl.MouseMove += new MouseEventHandler(this.drag_MouseMove);
+            this.titleLbl.MouseUp += new MouseEventHandler(this.drag_MouseUp);
 
             resources.ApplyResources(this.okBtn, CallerValidator.al(394621894));
             this.okBtn.BackColor = Color.FromArgb(201, 202, 203);
@@ -112,9 +112,9 @@ namespace Pridelio.ActivationTool {
             this.messageLbl.BackColor = Color.FromArgb(201, 202, 203);
             this.messageLbl.MaximumSize = new Size(272, 0);
             this.messageLbl.Name = CallerValidator.al(394621906);
-            this.messageLbl.MouseDown += new MouseEventHandler(this.toggle_MouseDown);
-            this.messageLbl.MouseMove += new MouseEventHandler(this.toggle_MouseMove);
-            this.messageLbl.MouseUp += new MouseEventHandler(this.toggle_MouseUp);
+            this.messageLbl.MouseDown += new MouseEventHandler(this.drag_MouseDown);
+            this.messageLbl.MouseMove += new MouseEventHandler(this.drag_MouseMove);
+            this.messageLbl.MouseUp += new MouseEventHandler(this.drag_MouseUp);
 
             resources.ApplyResources(this.headerPB, CallerValidator.al(394621921));
             this.headerPB.BackColor = Color.Transparent;
@@ -145,9 +145,9 @@ namespace Pridelio.ActivationTool {
             this.FormBorderStyle = FormBorderStyle.None;
             this.Name = CallerValidator.al(394621976);
             this.TransparencyKey = SystemColors.Control;
-            this.MouseDown += new MouseEventHandler(this.toggle_MouseDown);
-            this.MouseMove += new MouseEventHandler(this.toggle_MouseMove);
-            this.MouseUp += new MouseEventHandler(this.toggle_MouseUp);
+            this.MouseDown += new MouseEventHandler(this.drag_MouseDown);
+            this.MouseMove += new MouseEventHandler(this.drag_MouseMove);
+            this.MouseUp += new MouseEventHandler(this.drag_MouseUp);
             ((System.ComponentModel.ISupportInitialize)(this.headerPB)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.footerPB)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.backgroundPB)).EndInit();

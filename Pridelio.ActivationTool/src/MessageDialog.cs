@@ -11,7 +11,7 @@ namespace Pridelio.ActivationTool {
     public class MessageDialog : BaseDraggableForm {
         private System.ComponentModel.IContainer components;
         private Label titleLbl;
-        private Button OkButton;
+        private Button YesButton;
         private Label MessageLabel;
         private Button NoButton;
         private new Button CancelButton;
@@ -24,8 +24,8 @@ namespace Pridelio.ActivationTool {
 
             // Replaces hover and press colours that equal the transparency key, which would
             // otherwise make the buttons show through.
-            this.OkButton.FlatAppearance.MouseDownBackColor = Color.FromArgb(201, 202, 203);
-            this.OkButton.FlatAppearance.MouseOverBackColor = Color.FromArgb(201, 202, 203);
+            this.YesButton.FlatAppearance.MouseDownBackColor = Color.FromArgb(201, 202, 203);
+            this.YesButton.FlatAppearance.MouseOverBackColor = Color.FromArgb(201, 202, 203);
             this.NoButton.FlatAppearance.MouseDownBackColor = Color.FromArgb(201, 202, 203);
             this.NoButton.FlatAppearance.MouseOverBackColor = Color.FromArgb(201, 202, 203);
             this.CancelButton.FlatAppearance.MouseDownBackColor = Color.FromArgb(201, 202, 203);
@@ -41,15 +41,15 @@ namespace Pridelio.ActivationTool {
         /// any callback may be null. The callback receives the DialogResult boxed as object.
         /// </summary>
         public static void ShowMessage(Form parent, string message, bool isQuestion, Action<object> onYesDelegate, Action<object> onNoDelegate, Action<object> onCancelDelegate) {
-            MessageDialog mg = new MessageDialog();
-            mg.Owner = parent;
+            MessageDialog dialog = new MessageDialog();
+            dialog.Owner = parent;
             // Only Cancel is toggled, so Yes and No are always shown.
-            mg.CancelButton.Visible = isQuestion;
-            mg.StartPosition = FormStartPosition.CenterParent;
-            mg.MessageLabel.Text = message;
+            dialog.CancelButton.Visible = isQuestion;
+            dialog.StartPosition = FormStartPosition.CenterParent;
+            dialog.MessageLabel.Text = message;
 
-            DialogResult res = mg.ShowDialog();
-            mg.Dispose();
+            DialogResult res = dialog.ShowDialog();
+            dialog.Dispose();
             switch (res) {
                 case DialogResult.Yes:
                     if (onYesDelegate != null) {
@@ -90,7 +90,7 @@ namespace Pridelio.ActivationTool {
             this.CancelButton = new Button();
             this.NoButton = new Button();
             this.MessageLabel = new Label();
-            this.OkButton = new Button();
+            this.YesButton = new Button();
             this.titleLbl = new Label();
             this.headerPB = new PictureBox();
             this.footerPB = new PictureBox();
@@ -129,17 +129,17 @@ namespace Pridelio.ActivationTool {
             this.MessageLabel.MaximumSize = new Size(380, 0);
             this.MessageLabel.Name = CallerValidator.al(394621906);
 
-            resources.ApplyResources(this.OkButton, CallerValidator.al(394622023));
-            this.OkButton.BackColor = Color.FromArgb(201, 202, 203);
-            this.OkButton.BackgroundImage = Pridelio.ActivationTool.Properties.Resources.button_background_small;
-            this.OkButton.DialogResult = DialogResult.Yes;
-            this.OkButton.FlatAppearance.BorderColor = SystemColors.Control;
-            this.OkButton.FlatAppearance.BorderSize = 0;
-            this.OkButton.FlatAppearance.MouseDownBackColor = SystemColors.Control;
-            this.OkButton.FlatAppearance.MouseOverBackColor = SystemColors.Control;
-            this.OkButton.Name = CallerValidator.al(394622023);
-            this.OkButton.TabStop = false;
-            this.OkButton.UseVisualStyleBackColor = false;
+            resources.ApplyResources(this.YesButton, CallerValidator.al(394622023));
+            this.YesButton.BackColor = Color.FromArgb(201, 202, 203);
+            this.YesButton.BackgroundImage = Pridelio.ActivationTool.Properties.Resources.button_background_small;
+            this.YesButton.DialogResult = DialogResult.Yes;
+            this.YesButton.FlatAppearance.BorderColor = SystemColors.Control;
+            this.YesButton.FlatAppearance.BorderSize = 0;
+            this.YesButton.FlatAppearance.MouseDownBackColor = SystemColors.Control;
+            this.YesButton.FlatAppearance.MouseOverBackColor = SystemColors.Control;
+            this.YesButton.Name = CallerValidator.al(394622023);
+            this.YesButton.TabStop = false;
+            this.YesButton.UseVisualStyleBackColor = false;
 
             resources.ApplyResources(this.titleLbl, CallerValidator.al(394621873));
             this.titleLbl.BackColor = Color.FromArgb(224, 225, 221);
@@ -168,7 +168,7 @@ namespace Pridelio.ActivationTool {
             this.Controls.Add(this.CancelButton);
             this.Controls.Add(this.NoButton);
             this.Controls.Add(this.MessageLabel);
-            this.Controls.Add(this.OkButton);
+            this.Controls.Add(this.YesButton);
             this.Controls.Add(this.titleLbl);
             this.Controls.Add(this.headerPB);
             this.Controls.Add(this.footerPB);

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Xml;
 using System.Xml.Linq;
 using Pridelio.ActivationTool.Exceptions;
+using Pridelio.Shared;
 
 namespace Pridelio.ActivationTool.Core
 {
@@ -31,9 +32,9 @@ namespace Pridelio.ActivationTool.Core
             }
             catch (Exception ex)
             {
-                throw new ErrorCodeException(5, 516, ex.Message, ex);
+                throw new ErrorCodeException(ErrorCodes.ActivationToolCode, ErrorCodes.ActivationTool.CannotCreateInstallationsFileFolder, ex.Message, ex);
             }
-            CheckWriteAccess(folder, 519);
+            CheckWriteAccess(folder, ErrorCodes.ActivationTool.NoAccessToInstallationsFileFolder);
         }
 
         /// <summary>
@@ -49,7 +50,7 @@ namespace Pridelio.ActivationTool.Core
             }
             catch (Exception ex)
             {
-                throw new ErrorCodeException(5, subCode, ex.Message, ex);
+                throw new ErrorCodeException(ErrorCodes.ActivationToolCode, subCode, ex.Message, ex);
             }
         }
 
@@ -64,14 +65,14 @@ namespace Pridelio.ActivationTool.Core
             }
             catch (Exception ex)
             {
-                throw new ErrorCodeException(5, 508, ex.Message, ex);
+                throw new ErrorCodeException(ErrorCodes.ActivationToolCode, ErrorCodes.ActivationTool.CannotUpdateInstallationsFile, ex.Message, ex);
             }
             foreach (XElement element in doc.Root.Elements("Installation"))
             {
                 int id;
                 if (!int.TryParse((string)element.Attribute("id"), out id))
                 {
-                    throw new ErrorCodeException(5, 505);
+                    throw new ErrorCodeException(ErrorCodes.ActivationToolCode, ErrorCodes.ActivationTool.InstallationFileMissingId);
                 }
                 installations.Add(new Installation(id, (string)element.Attribute("path")));
             }
@@ -87,7 +88,7 @@ namespace Pridelio.ActivationTool.Core
             }
             catch (Exception ex)
             {
-                throw new ErrorCodeException(5, 508, ex.Message, ex);
+                throw new ErrorCodeException(ErrorCodes.ActivationToolCode, ErrorCodes.ActivationTool.CannotUpdateInstallationsFile, ex.Message, ex);
             }
         }
 
@@ -134,7 +135,7 @@ namespace Pridelio.ActivationTool.Core
                 }
                 catch (Exception ex)
                 {
-                    throw new ErrorCodeException(5, 504, ex.Message, ex);
+                    throw new ErrorCodeException(ErrorCodes.ActivationToolCode, ErrorCodes.ActivationTool.CannotDeleteInstallationFile, ex.Message, ex);
                 }
             }
         }

@@ -160,8 +160,8 @@ namespace Pridelio.ActivationTool.Core
 
             // Same code pair as PrepareOfflineResult, set by hand here so that ErrorCodeException
             // from the licence scan is caught.
-            res.ErrorCode = 5;
-            res.ErrorSubCode = 509;
+            res.ErrorCode = ErrorCodes.ActivationToolCode;
+            res.ErrorSubCode = ErrorCodes.ActivationTool.RequestFileGenerated;
             res.Licenses = licensesPathes;
 
             return res;
@@ -179,8 +179,8 @@ namespace Pridelio.ActivationTool.Core
             {
                 List<string> licensesPathes = _licenseHelper.GetValidXmlLicensePathesAndRemoveInvalidInstallations();
 
-                res.ErrorCode = 5;
-                res.ErrorSubCode = 509;
+                res.ErrorCode = ErrorCodes.ActivationToolCode;
+                res.ErrorSubCode = ErrorCodes.ActivationTool.RequestFileGenerated;
                 res.Licenses = licensesPathes;
             }
             catch (ErrorCodeException ec)
@@ -246,7 +246,7 @@ namespace Pridelio.ActivationTool.Core
                 var installations = _installationHelper.GetAll();
                 var installation = _installationHelper.GetOneById(installations, iID);
 
-                if (installation == null) throw new ErrorCodeException(5, 505);
+                if (installation == null) throw new ErrorCodeException(ErrorCodes.ActivationToolCode, ErrorCodes.ActivationTool.InstallationFileMissingId);
 
                 res.InstallationID = installation.InstallationId;
                 // Licence bytes are read before deletion so the file can be written back if the
@@ -306,7 +306,7 @@ namespace Pridelio.ActivationTool.Core
                 var installations = _installationHelper.GetAll();
                 var installation = _installationHelper.GetOneById(installations, installationId);
 
-                if (installation == null) throw new ErrorCodeException(5, 505);
+                if (installation == null) throw new ErrorCodeException(ErrorCodes.ActivationToolCode, ErrorCodes.ActivationTool.InstallationFileMissingId);
 
                 res.InstallationID = installation.InstallationId;
                
@@ -369,7 +369,7 @@ namespace Pridelio.ActivationTool.Core
                     {
                         try
                         {
-                            CancellationIssue(licenses, swIds);
+                            RestoreLicenses(licenses, swIds);
                             throw;
                         }
                         catch(ErrorCodeException ecIn)
@@ -395,15 +395,15 @@ namespace Pridelio.ActivationTool.Core
         /// Writes each saved licence file back, then stores the installation records for the
         /// products in one call.
         /// </summary>
-        void CancellationIssue(Dictionary<Installation, byte[]> licenses, IEnumerable<string> swIds)
+        void RestoreLicenses(Dictionary<Installation, byte[]> licenses, IEnumerable<string> swIds)
         {
-            List<Installation> installations2 = new List<Installation>();
+            List<Installation> restored = new List<Installation>();
             foreach (var kvp in licenses)
             {
-                installations2.Add(kvp.Key);
+                restored.Add(kvp.Key);
                 _licenseHelper.SaveOrUpdateLicense(kvp.Key.Path, licenses[kvp.Key]);
             }
-            _installationHelper.SaveAllForProducts(installations2, swIds);
+            _installationHelper.SaveAllForProducts(restored, swIds);
         }
 
 
@@ -424,7 +424,7 @@ namespace Pridelio.ActivationTool.Core
                 foreach (int iId in installationIds)
                 {
                     installation = _installationHelper.GetOneById(installations, iId);
-                    if(installation == null) throw new ErrorCodeException(5, 505);
+                    if(installation == null) throw new ErrorCodeException(ErrorCodes.ActivationToolCode, ErrorCodes.ActivationTool.InstallationFileMissingId);
                     _licenseHelper.DeleteXmlLicense(installation.Path);
                 }
 

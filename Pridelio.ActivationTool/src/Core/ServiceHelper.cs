@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Pridelio.ActivationTool.Exceptions;
+using Pridelio.Shared;
 #region GeneratedCode
 using Pridelio.ActivationTool.Web.Service;
 #endregion GeneratedCode
@@ -57,7 +58,7 @@ namespace Pridelio.ActivationTool.Core
                 // sanity check
                 if (ls == null)
                 {
-                    throw new ErrorCodeException(5, 511);
+                    throw new ErrorCodeException(ErrorCodes.ActivationToolCode, ErrorCodes.ActivationTool.InvalidResponseFromWS);
                 }
 
                 // in this call ResultValue is false if there is an error,
@@ -70,7 +71,7 @@ namespace Pridelio.ActivationTool.Core
                 // sanity checks of the supplied data before storing
                 if (ls.Licenses == null || ls.Licenses.Length != 1) // no valid data
                 {
-                    throw new ErrorCodeException(5, 511);
+                    throw new ErrorCodeException(ErrorCodes.ActivationToolCode, ErrorCodes.ActivationTool.InvalidResponseFromWS);
                 }
                 
             } catch (ErrorCodeException)
@@ -80,7 +81,7 @@ namespace Pridelio.ActivationTool.Core
             catch (Exception ex)
             {
                 LoggerHelper.LogError("Service activation failed.", ex);
-                throw new ErrorCodeException(5, 500,
+                throw new ErrorCodeException(ErrorCodes.ActivationToolCode, ErrorCodes.ActivationTool.CannotConnectToWS,
                         "Service activation failed.", ex);
             }
 
@@ -104,7 +105,7 @@ namespace Pridelio.ActivationTool.Core
                 // sanity check
                 if (ls == null)
                 {
-                    throw new ErrorCodeException(5, 511);
+                    throw new ErrorCodeException(ErrorCodes.ActivationToolCode, ErrorCodes.ActivationTool.InvalidResponseFromWS);
                 }
 
                 // in this call ResultValue is false if there is an error,
@@ -117,7 +118,7 @@ namespace Pridelio.ActivationTool.Core
                 // sanity checks of the supplied data before storing
                 if (ls.Licenses == null || ls.Licenses.Length != 1) // no valid data
                 {
-                    throw new ErrorCodeException(5, 511);
+                    throw new ErrorCodeException(ErrorCodes.ActivationToolCode, ErrorCodes.ActivationTool.InvalidResponseFromWS);
                 }
                 
             }
@@ -128,7 +129,7 @@ namespace Pridelio.ActivationTool.Core
             catch (Exception ex)
             {
                 LoggerHelper.LogError("Service reactivation failed.", ex);
-                throw new ErrorCodeException(5, 500,
+                throw new ErrorCodeException(ErrorCodes.ActivationToolCode, ErrorCodes.ActivationTool.CannotConnectToWS,
                         "Service reactivation failed.", ex);
             }
 
@@ -155,7 +156,7 @@ namespace Pridelio.ActivationTool.Core
                 // sanity check
                 if (ls == null)
                 {
-                    throw new ErrorCodeException(5, 511);
+                    throw new ErrorCodeException(ErrorCodes.ActivationToolCode, ErrorCodes.ActivationTool.InvalidResponseFromWS);
                 }
 
                 // in this call ResultValue is false if there is an error,
@@ -168,7 +169,7 @@ namespace Pridelio.ActivationTool.Core
                 // sanity check without the update license end-point is a different story
                 if (ls.Licenses == null) // no valid data
                 {
-                    throw new ErrorCodeException(5, 511);
+                    throw new ErrorCodeException(ErrorCodes.ActivationToolCode, ErrorCodes.ActivationTool.InvalidResponseFromWS);
                 }
 
             }
@@ -179,7 +180,7 @@ namespace Pridelio.ActivationTool.Core
             catch (Exception ex)
             {
                 LoggerHelper.LogError("Service updating failed.", ex);
-                throw new ErrorCodeException(5, 500,
+                throw new ErrorCodeException(ErrorCodes.ActivationToolCode, ErrorCodes.ActivationTool.CannotConnectToWS,
                         "Service updating failed.", ex);
             }
 
@@ -207,7 +208,7 @@ namespace Pridelio.ActivationTool.Core
                 // sanity check
                 if (ls == null)
                 {
-                    throw new ErrorCodeException(5, 511);
+                    throw new ErrorCodeException(ErrorCodes.ActivationToolCode, ErrorCodes.ActivationTool.InvalidResponseFromWS);
                 }
 
                 // in this call ResultValue is false if there is an error,
@@ -220,7 +221,7 @@ namespace Pridelio.ActivationTool.Core
                 // sanity checks of the supplied data
                 if (ls.Licenses == null || ls.Licenses.Length != 1) // no valid data
                 {
-                    throw new ErrorCodeException(5, 511);
+                    throw new ErrorCodeException(ErrorCodes.ActivationToolCode, ErrorCodes.ActivationTool.InvalidResponseFromWS);
                 }
 
             }
@@ -233,7 +234,7 @@ namespace Pridelio.ActivationTool.Core
                 // The log text and message say cancellation although this call only looks up an
                 // id.
                 LoggerHelper.LogError("Service cancellation failed.", ex);
-                throw new ErrorCodeException(5, 500,
+                throw new ErrorCodeException(ErrorCodes.ActivationToolCode, ErrorCodes.ActivationTool.CannotConnectToWS,
                         "Service cancellation failed.", ex);
             }
             return ls.Licenses[0].InstallationID;
@@ -253,7 +254,7 @@ namespace Pridelio.ActivationTool.Core
                 // sanity check
                 if (ls == null)
                 {
-                    throw new ErrorCodeException(5, 511);
+                    throw new ErrorCodeException(ErrorCodes.ActivationToolCode, ErrorCodes.ActivationTool.InvalidResponseFromWS);
                 }
 
                 // in this call ResultValue is false if there is an error,
@@ -266,7 +267,7 @@ namespace Pridelio.ActivationTool.Core
                 // sanity checks of the supplied data before storing
                 if (ls.Licenses == null || ls.Licenses.Length != 1) // no valid data
                 {
-                    throw new ErrorCodeException(5, 511);
+                    throw new ErrorCodeException(ErrorCodes.ActivationToolCode, ErrorCodes.ActivationTool.InvalidResponseFromWS);
                 }
                 
             }
@@ -277,7 +278,7 @@ namespace Pridelio.ActivationTool.Core
             catch (Exception ex)
             {
                 LoggerHelper.LogError("Service licence binding failed.", ex);
-                throw new ErrorCodeException(5, 500,
+                throw new ErrorCodeException(ErrorCodes.ActivationToolCode, ErrorCodes.ActivationTool.CannotConnectToWS,
                         "Service licence binding failed.", ex);
             }
 
@@ -300,7 +301,7 @@ namespace Pridelio.ActivationTool.Core
                 // sanity check
                 if (ls == null)
                 {
-                    throw new ErrorCodeException(5, 511);
+                    throw new ErrorCodeException(ErrorCodes.ActivationToolCode, ErrorCodes.ActivationTool.InvalidResponseFromWS);
                 }
 
                 // in this call ResultValue is false if there is an error,
@@ -313,7 +314,7 @@ namespace Pridelio.ActivationTool.Core
                 // sanity checks of the supplied data
                 if (ls.Licenses == null || ls.Licenses.Length != 1) // no valid data
                 {
-                    throw new ErrorCodeException(5, 511);
+                    throw new ErrorCodeException(ErrorCodes.ActivationToolCode, ErrorCodes.ActivationTool.InvalidResponseFromWS);
                 }
                 
             }
@@ -324,7 +325,7 @@ namespace Pridelio.ActivationTool.Core
             catch (Exception ex)
             {
                 LoggerHelper.LogError("Service cancellation failed.", ex);
-                throw new ErrorCodeException(5, 500,
+                throw new ErrorCodeException(ErrorCodes.ActivationToolCode, ErrorCodes.ActivationTool.CannotConnectToWS,
                         "Service cancellation failed.", ex);
             }
             // Returns the id the service cancelled; the caller ignores it.
@@ -341,7 +342,7 @@ namespace Pridelio.ActivationTool.Core
                 // sanity check
                 if (ls == null)
                 {
-                    throw new ErrorCodeException(5, 511);
+                    throw new ErrorCodeException(ErrorCodes.ActivationToolCode, ErrorCodes.ActivationTool.InvalidResponseFromWS);
                 }
 
                 // in this call ResultValue is false if there is an error,
@@ -354,7 +355,7 @@ namespace Pridelio.ActivationTool.Core
                 // sanity check without the update license end-point is a different story
                 if (ls.Licenses == null) // no valid data
                 {
-                    throw new ErrorCodeException(5, 511);
+                    throw new ErrorCodeException(ErrorCodes.ActivationToolCode, ErrorCodes.ActivationTool.InvalidResponseFromWS);
                 }
 
             }
@@ -365,7 +366,7 @@ namespace Pridelio.ActivationTool.Core
             catch (Exception ex)
             {
                 LoggerHelper.LogError("Service uninstallation failed.", ex);
-                throw new ErrorCodeException(5, 500,
+                throw new ErrorCodeException(ErrorCodes.ActivationToolCode, ErrorCodes.ActivationTool.CannotConnectToWS,
                         "Service uninstallation failed.", ex);
             }
             

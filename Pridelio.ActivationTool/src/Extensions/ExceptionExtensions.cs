@@ -26,7 +26,7 @@ namespace Pridelio.ActivationTool.Extensions {
             report.ErrorSubCode = e.ErrorSubCode;
             // Only code 0 with sub-code 1 fills ErrorMessage, and for other codes it is left as it
             // was.
-            if (e.ErrorCode == 0 && e.ErrorSubCode == 1) {
+            if (e.ErrorCode == ErrorCodes.CommonCode && e.ErrorSubCode == ErrorCodes.Common.UnspecifiedError) {
                 report.ErrorMessage = GetDetailedMessage(e, CallerValidator.al(394622003));
             }
         }

@@ -47,7 +47,7 @@ namespace Pridelio.ActivationTool.Core.Offline.Base
                 int installationId;
                 if (!int.TryParse(ofd.AskInstallationId(), out installationId))
                 {
-                    throw new ErrorCodeException(5, 513);
+                    throw new ErrorCodeException(ErrorCodes.ActivationToolCode, ErrorCodes.ActivationTool.CannotParseInstallationId);
                 }
                 result.InstallationID = installationId;
                 string content;
@@ -57,7 +57,7 @@ namespace Pridelio.ActivationTool.Core.Offline.Base
                 }
                 catch (Exception ex)
                 {
-                    throw new ErrorCodeException(5, 501, ex.Message, ex);
+                    throw new ErrorCodeException(ErrorCodes.ActivationToolCode, ErrorCodes.ActivationTool.CannotReadLicense, ex.Message, ex);
                 }
                 var license = ofd.LicenseHelper.ParseToValidXmlLicense(content);
                 ofd.ProcessHelper.SaveOrUpdateLicenseAndRegisterInstallation(license, installationId);

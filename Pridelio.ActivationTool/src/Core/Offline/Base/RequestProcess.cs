@@ -19,7 +19,7 @@ namespace Pridelio.ActivationTool.Core.Offline.Base
             string path = ofd.ChooseRequestFile();
             if (string.IsNullOrEmpty(path))
             {
-                FinishFlow(ofd, Result(ofd.ProcessType, new ErrorCodeException(5, 510)));
+                FinishFlow(ofd, Result(ofd.ProcessType, new ErrorCodeException(ErrorCodes.ActivationToolCode, ErrorCodes.ActivationTool.OfflineModeFlowCancel)));
                 return;
             }
             try
@@ -37,7 +37,7 @@ namespace Pridelio.ActivationTool.Core.Offline.Base
             catch (Exception ex)
             {
                 LoggerHelper.LogError("The request file cannot be saved.", ex);
-                FinishFlow(ofd, Result(ofd.ProcessType, new ErrorCodeException(0, 1, ex.Message, ex)));
+                FinishFlow(ofd, Result(ofd.ProcessType, new ErrorCodeException(ErrorCodes.CommonCode, ErrorCodes.Common.UnspecifiedError, ex.Message, ex)));
                 return;
             }
             Complete(ofd);
