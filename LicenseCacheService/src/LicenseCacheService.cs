@@ -73,8 +73,7 @@ public sealed partial class LicenseCacheService : ServiceBase, IServiceSharedAct
         Logger("creating : ");
 
         // create reStart timer
-        int interval = Convert.ToInt32(500);
-        this.reStartService = new System.Timers.Timer(interval);
+        this.reStartService = new System.Timers.Timer(500);
         this.reStartService.Elapsed += new ElapsedEventHandler(this.OnReStartService);
 
         // License Request
@@ -109,7 +108,7 @@ public sealed partial class LicenseCacheService : ServiceBase, IServiceSharedAct
 
         // Registers this instance with the shared cache, which calls back through LicenseResult
         // and RemoteMessage.
-        RObjects.Cache.Attach((IServiceSharedAction)this);
+        RObjects.Cache.Attach(this);
 
 
         // Start vMonitor Process
@@ -117,13 +116,12 @@ public sealed partial class LicenseCacheService : ServiceBase, IServiceSharedAct
         {
             // The entry assembly's location is a file path, so its Parent is the folder that must
             // also hold the monitor executable.
-            DirectoryInfo info1 = new DirectoryInfo(System.Reflection.Assembly.GetEntryAssembly().Location);
-            info1                         = info1.Parent;
-            eventLog1.WriteEntry("Starting : " + Path.Combine(info1.FullName, processFileName));
-            Logger("Starting : " + Path.Combine(info1.FullName, processFileName));
+            DirectoryInfo folder = new DirectoryInfo(System.Reflection.Assembly.GetEntryAssembly().Location).Parent;
+            eventLog1.WriteEntry("Starting : " + Path.Combine(folder.FullName, processFileName));
+            Logger("Starting : " + Path.Combine(folder.FullName, processFileName));
             // The monitor is started without waiting and its process is not kept; a failure here
             // is logged and does not stop the service from starting.
-            Process.Start(Path.Combine(info1.FullName, processFileName), processArguments);
+            Process.Start(Path.Combine(folder.FullName, processFileName), processArguments);
         }
         catch (Exception ex) 
         {

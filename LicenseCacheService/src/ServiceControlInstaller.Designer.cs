@@ -3,24 +3,24 @@ public sealed partial class ServiceControlInstaller
     private void InitializeComponent()
     {
         this.components = new System.ComponentModel.Container();
-        this.serviceProcessInstaller1 = new System.ServiceProcess.ServiceProcessInstaller();
-        this.serviceInstaller1 = new System.ServiceProcess.ServiceInstaller();
+        this.serviceProcessInstaller = new System.ServiceProcess.ServiceProcessInstaller();
+        this.serviceInstaller = new System.ServiceProcess.ServiceInstaller();
         //
-        // serviceProcessInstaller1
+        // serviceProcessInstaller
         //
-        this.serviceProcessInstaller1.Account = System.ServiceProcess.ServiceAccount.LocalSystem;
-        this.serviceProcessInstaller1.Password = null;
-        this.serviceProcessInstaller1.Username = null;
+        this.serviceProcessInstaller.Account = System.ServiceProcess.ServiceAccount.LocalSystem;
+        this.serviceProcessInstaller.Password = null;
+        this.serviceProcessInstaller.Username = null;
         //
-        // serviceInstaller1
+        // serviceInstaller
         //
-        this.serviceInstaller1.ServiceName = "Lorvevia Service";
-        this.serviceInstaller1.StartType = System.ServiceProcess.ServiceStartMode.Automatic;
+        this.serviceInstaller.ServiceName = "Lorvevia Service";
+        this.serviceInstaller.StartType = System.ServiceProcess.ServiceStartMode.Automatic;
         //
         // ServiceControlInstaller
         //
         this.Installers.AddRange(new System.Configuration.Install.Installer[] {
-            this.serviceProcessInstaller1,
-            this.serviceInstaller1});
+            this.serviceProcessInstaller,
+            this.serviceInstaller});
     }
 }

@@ -6,8 +6,8 @@ using System.Configuration.Install;
 public sealed partial class ServiceControlInstaller : Installer
 {
     private IContainer components;
-    private ServiceProcessInstaller serviceProcessInstaller1;
-    private ServiceInstaller serviceInstaller1;
+    private ServiceProcessInstaller serviceProcessInstaller;
+    private ServiceInstaller serviceInstaller;
 
     public ServiceControlInstaller()
     {
@@ -21,10 +21,8 @@ public sealed partial class ServiceControlInstaller : Installer
     {
         base.Install(stateSaver);
 
-        System.ServiceProcess.ServiceController controller;
-
         // kill service if running
-        controller = new System.ServiceProcess.ServiceController("Lorvevia Service");
+        ServiceController controller = new ServiceController("Lorvevia Service");
         // Waits until the service has stopped, so Commit finds it stopped and can start it.
         if (controller.Status != ServiceControllerStatus.Stopped)
         {
@@ -41,10 +39,8 @@ public sealed partial class ServiceControlInstaller : Installer
     {
         base.Commit(savedState);
 
-        System.ServiceProcess.ServiceController controller;
-
         // start service
-        controller = new System.ServiceProcess.ServiceController("Lorvevia Service");
+        ServiceController controller = new ServiceController("Lorvevia Service");
         // Start does not wait; a service already running is left as it is.
         if (controller.Status != ServiceControllerStatus.Running)
         {
